@@ -1,0 +1,207 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class PlaneSpawner : MonoBehaviour
+{
+	private GameController gameController;
+	
+	private BrickBehaviour brick;
+	
+	public virtual void Start()
+	{
+		gameController = (GameController) GameObject.Find("_main").GetComponent(typeof(GameController));
+		brick = (BrickBehaviour) gameObject.GetComponent(typeof(BrickBehaviour));
+		SpawnPlanes();
+	}
+	
+	public virtual void SpawnPlanes()
+	{
+		object spawned = null;
+		if (brick.oluxe == 1)
+		{
+			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
+			while (children.MoveNext())
+			{
+				Transform child = (Transform) global::Boo.Lang.Runtime.RuntimeServices.Coerce(children.Current, typeof(Transform));
+				if (child.name == ("Plane"))
+				{
+					Vector3 scale = child.localScale;
+					scale.x = 0.3f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					scale = child.localScale;
+					scale.z = 0.6f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+				}
+			}
+			object spawnedTransform = global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform");
+			global::Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedTransform, "parent", transform);
+			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
+			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{-0.5f, 1, 0}, typeof(MonoBehaviour));
+		}
+		if (brick.oluxe == 2)
+		{
+			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
+			while (children.MoveNext())
+			{
+				Transform child = (Transform) global::Boo.Lang.Runtime.RuntimeServices.Coerce(children.Current, typeof(Transform));
+				if (child.name == ("Plane"))
+				{
+					Vector3 scale = child.localScale;
+					scale.x = 0.4f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					scale = child.localScale;
+					scale.z = 0.5f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					child.transform.Rotate(Vector3.up * 180);
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+				}
+			}
+			object spawnedTransform = global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform");
+			global::Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedTransform, "parent", transform);
+			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
+			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0, 0.5f, 0}, typeof(MonoBehaviour));
+		}
+		if (brick.oluxe == 3)
+		{
+			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
+			while (children.MoveNext())
+			{
+				Transform child = (Transform) global::Boo.Lang.Runtime.RuntimeServices.Coerce(children.Current, typeof(Transform));
+				if (child.name == ("Plane"))
+				{
+					Vector3 scale = child.localScale;
+					scale.x = 0.4f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					scale = child.localScale;
+					scale.z = 0.5f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					child.transform.Rotate(Vector3.up * 180);
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					child.transform.Rotate(Vector3.forward * 180);
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+				}
+			}
+			object spawnedTransform = global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform");
+			global::Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedTransform, "parent", transform);
+			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
+			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0, 0.5f, 0}, typeof(MonoBehaviour));
+		}
+		if (brick.oluxe == 4)
+		{
+			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
+			while (children.MoveNext())
+			{
+				Transform child = (Transform) global::Boo.Lang.Runtime.RuntimeServices.Coerce(children.Current, typeof(Transform));
+				if (child.name == ("Plane"))
+				{
+					Vector3 scale = child.localScale;
+					scale.x = 0.4f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					scale = child.localScale;
+					scale.z = 0.4f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+				}
+			}
+			object spawnedTransform = global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform");
+			global::Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedTransform, "parent", transform);
+			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
+			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0, 0, 0}, typeof(MonoBehaviour));
+		}
+		if (brick.oluxe == 5)
+		{
+			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
+			while (children.MoveNext())
+			{
+				Transform child = (Transform) global::Boo.Lang.Runtime.RuntimeServices.Coerce(children.Current, typeof(Transform));
+				if (child.name == ("Plane"))
+				{
+					Vector3 scale = child.localScale;
+					scale.x = 0.4f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					scale = child.localScale;
+					scale.z = 0.5f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					child.transform.Rotate(Vector3.up * 90);
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+				}
+			}
+			object spawnedTransform = global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform");
+			global::Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedTransform, "parent", transform);
+			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
+			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{-0.5f, 0, 0}, typeof(MonoBehaviour));
+		}
+		if (brick.oluxe == 6)
+		{
+			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
+			while (children.MoveNext())
+			{
+				Transform child = (Transform) global::Boo.Lang.Runtime.RuntimeServices.Coerce(children.Current, typeof(Transform));
+				if (child.name == ("Plane"))
+				{
+					Vector3 scale = child.localScale;
+					scale.x = 0.4f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					scale = child.localScale;
+					scale.z = 0.5f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					child.transform.Rotate(Vector3.up * 90);
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					child.transform.Rotate(Vector3.forward * 180);
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+				}
+			}
+			object spawnedTransform = global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform");
+			global::Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedTransform, "parent", transform);
+			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
+			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0.5f, 0, 0}, typeof(MonoBehaviour));
+		}
+		if (brick.oluxe == 7)
+		{
+			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
+			while (children.MoveNext())
+			{
+				Transform child = (Transform) global::Boo.Lang.Runtime.RuntimeServices.Coerce(children.Current, typeof(Transform));
+				if (child.name == ("Plane"))
+				{
+					Vector3 scale = child.localScale;
+					scale.x = 0.4f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					scale = child.localScale;
+					scale.z = 0.5f;
+					child.localScale = scale;
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+					child.transform.Rotate(Vector3.forward * 180);
+					global::UnityScript.Lang.UnityRuntimeServices.Update(children, (object) (child));
+				}
+			}
+			object spawnedTransform = global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform");
+			global::Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedTransform, "parent", transform);
+			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
+			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0, 0.5f, 0}, typeof(MonoBehaviour));
+		}
+	}
+	public virtual void Main()
+	{
+	}
+}
