@@ -39,7 +39,7 @@ public class FallingPiece : MonoBehaviour {
 		
 		stallTimer -= UnityEngine.Time.deltaTime;
 		if ((!(stallTimer>(0F)) && !(ReachedBottom)))
-			gameController.fqpqw();
+			gameController.GameOver();
 		
 		if (!(transform.position.y>(10.3F)))
 			stallTimer = 3F;

@@ -64,14 +64,14 @@ public class LevelBuilder : MonoBehaviour
 
     public virtual void Start()
     {
-        this.gameController = (global::GameController)((global::UnityEngine.Component)(global::UnityEngine.GameObject.Find("_main"))).GetComponent(typeof(global::GameController));
-        this.ModelLibrary = (global::AssetBundleLoader)((global::UnityEngine.Component)(global::UnityEngine.GameObject.Find("RLD_SH"))).GetComponent(typeof(global::AssetBundleLoader));
-        this.LevelData = (global::LevelLoader)((global::UnityEngine.Component)(global::UnityEngine.GameObject.Find("RLD" + this.gameController.LevelIndex.ToString()))).GetComponent(typeof(global::LevelLoader));
+        this.gameController = (global::GameController)global::UnityEngine.GameObject.Find("_main").GetComponent(typeof(global::GameController));
+        this.ModelLibrary = (global::AssetBundleLoader)global::UnityEngine.GameObject.Find("RLD_SH").GetComponent(typeof(global::AssetBundleLoader));
+        this.LevelData = (global::LevelLoader)global::UnityEngine.GameObject.Find("RLD" + this.gameController.LevelIndex.ToString()).GetComponent(typeof(global::LevelLoader));
         this.pieceControl = (global::control)((global::UnityEngine.Component)this).GetComponent(typeof(global::control));
         this.brickBehaviour = (global::BrickBehaviour)((global::UnityEngine.Component)this).GetComponent(typeof(global::BrickBehaviour));
         this.brickPrefab = this.ModelLibrary.genericAsset;
-        this.LoadPrefabs(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "tnawn"))));
-        this.LoadMaterials(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "tnawn"))), ((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "wcj4v4"))));
+        this.LoadPrefabs(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "minSize"))));
+        this.LoadMaterials(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "minSize"))), ((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "maxSize"))));
         this.BuildLevel(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gameController.NextPieces.Shift())));
         this.pieceControl.obiqzeg = true;
         this.SyncBrickColors();
@@ -118,7 +118,7 @@ public class LevelBuilder : MonoBehaviour
         this.cubePrefab = this.LevelData.cubePrefab;
         this.item1Prefab = this.LevelData.item1Prefab;
         this.item2Prefab = this.LevelData.item2Prefab;
-        this.item3Prefab = this.LevelData.bops4;
+        this.item3Prefab = this.LevelData.item3Prefab;
         this.item4Prefab = this.LevelData.item4Prefab;
         this.line3Prefab = this.LevelData.line3Prefab;
         this.line4Prefab = this.LevelData.line4Prefab;
@@ -129,7 +129,7 @@ public class LevelBuilder : MonoBehaviour
     public virtual void LoadMaterials(int themeIndex, int variantIndex)
     {
         this.cubeMaterial = (global::UnityEngine.Material)Boo.Lang.Runtime.RuntimeServices.Coerce(this.LevelData.cubeMaterial, typeof(global::UnityEngine.Material));
-        this.item1Material = (global::UnityEngine.Material)Boo.Lang.Runtime.RuntimeServices.Coerce(this.LevelData.spokfl, typeof(global::UnityEngine.Material));
+        this.item1Material = (global::UnityEngine.Material)Boo.Lang.Runtime.RuntimeServices.Coerce(this.LevelData.item1Material, typeof(global::UnityEngine.Material));
         this.item2Material = (global::UnityEngine.Material)Boo.Lang.Runtime.RuntimeServices.Coerce(this.LevelData.item2Material, typeof(global::UnityEngine.Material));
         this.item3Material = (global::UnityEngine.Material)Boo.Lang.Runtime.RuntimeServices.Coerce(this.LevelData.item3Material, typeof(global::UnityEngine.Material));
         this.item4Material = (global::UnityEngine.Material)Boo.Lang.Runtime.RuntimeServices.Coerce(this.LevelData.item4Material, typeof(global::UnityEngine.Material));
@@ -159,7 +159,7 @@ public class LevelBuilder : MonoBehaviour
 
     public virtual void BuildLevel(int pieceType)
     {
-        this.brickBehaviour.oluxe = pieceType;
+        this.brickBehaviour.shapeIndex = pieceType;
         global::UnityEngine.GameObject brick = null;
         global::UnityEngine.GameObject model = null;
         switch (pieceType)
@@ -327,7 +327,7 @@ public class LevelBuilder : MonoBehaviour
 
     public virtual void PlaceModels(int pieceType)
     {
-        object shadow;
+        object shadow = null;
         if (pieceType == 1)
         {
             shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.i4ShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);

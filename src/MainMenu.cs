@@ -164,13 +164,13 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	public virtual void ApplyQualitySettings() {
-		if ((Options.pranv==0))
+		if ((Options.antiAliasing==0))
 			UnityEngine.QualitySettings.currentLevel  = UnityEngine.QualityLevel.Fast;		
-		if ((Options.pranv==2))
+		if ((Options.antiAliasing==2))
 			UnityEngine.QualitySettings.currentLevel  = UnityEngine.QualityLevel.Simple;
-		if ((Options.pranv==4))
+		if ((Options.antiAliasing==4))
 			UnityEngine.QualitySettings.currentLevel  = UnityEngine.QualityLevel.Good;
-		if ((Options.pranv==6))
+		if ((Options.antiAliasing==6))
 			UnityEngine.QualitySettings.currentLevel  = UnityEngine.QualityLevel.Beautiful;
 			
 		if (!(Options.showHud))

@@ -1,6 +1,7 @@
 [System.Serializable]
 public class BrickBehaviour : UnityEngine.MonoBehaviour {
     public bool pendingRelease;
+    public int shapeIndex;
     private int brickCount;
     private object baseResource;
     private GameController gameController;
@@ -36,14 +37,14 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
             this.sleepTimer = 2.5f;
             this.LoadClip(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(
                         this.gameController.ThemeList[this.gameController.LevelIndex],
-                "tnawn")), Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(
+                "minSize")), Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(
                         this.gameController.ThemeList[this.gameController.LevelIndex],
-                "wcj4v4")));
+                "maxSize")));
             this.SetupAudio();
         }
     }
     public virtual void Update() {
-        if (this.gameController.lmce) {
+        if (this.gameController.TrackPositions) {
             this.settleTimer = this.settleTimer - UnityEngine.Time.deltaTime;
             if (!(this.settleTimer > 0)) this.isSettled = true;
             this.sleepTimer = this.sleepTimer - UnityEngine.Time.deltaTime;
@@ -385,7 +386,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         }
     }
     public virtual void FixedUpdate() {
-        if ((bool)this.rigidbody && this.gameController.lmce && ((this.rigidbody.velocity.x > 0.4f) || (this.rigidbody.velocity.y > 0.4f) || (this.rigidbody.velocity.z > 0.4f) || this.rigidbody.angularVelocity.magnitude > 5f)) {
+        if ((bool)this.rigidbody && this.gameController.TrackPositions && ((this.rigidbody.velocity.x > 0.4f) || (this.rigidbody.velocity.y > 0.4f) || (this.rigidbody.velocity.z > 0.4f) || this.rigidbody.angularVelocity.magnitude > 5f)) {
             this.sleepTimer = 2.5f;
         }
         if (this.needsPhysics) {
@@ -441,7 +442,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         }
     }
     public virtual void OnCollisionEnter(UnityEngine.Collision collision) {
-        if (!((collision.relativeVelocity.magnitude <= 30f)) && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "pxhy3u7c"))) {
+        if (!((collision.relativeVelocity.magnitude <= 30f)) && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "useGradient"))) {
             UnityEngine.ContactPoint contactPoint = collision.contacts[0];
             UnityEngine.Quaternion identity = UnityEngine.Quaternion.identity;
             UnityEngine.Vector3 position = contactPoint.point + new UnityEngine.Vector3(0f, 0f, -0.5f);
@@ -452,18 +453,18 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         }
         if (this.pendingRelease && (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "ground") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "inactive_brick") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild2"))) {
             this.pendingRelease = false;
-            this.gameController.ojres2mh = true;
+            this.gameController.RespawnScheduled = true;
             this.controller.ojres2mh = true;
             ((UnityEngine.Component)this).tag = "inactive_brick";
             this.gameObject.rigidbody.interpolation = UnityEngine.RigidbodyInterpolation.None;
         }
-        if (this.gameController.lmce && (collision.relativeVelocity.magnitude > 0.5f)) {
+        if (this.gameController.TrackPositions && (collision.relativeVelocity.magnitude > 0.5f)) {
             this.rigidbody.isKinematic = false;
             this.isSettled = false;
             this.settleTimer = 1;
         }
         if ((((((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "ground") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wall")) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "inactive_brick")) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild")) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild2"))) && (!((UnityEngine.Component)this).audio.isPlaying && collision.relativeVelocity.magnitude > 5f)) {
-            if ((UnityEngine.Object)((UnityEngine.Component)this).audio.clip != (UnityEngine.Object)this.gameController.risbr) {
+            if ((UnityEngine.Object)((UnityEngine.Component)this).audio.clip != (UnityEngine.Object)this.gameController.PlutoniumSound) {
                 ((UnityEngine.Component)this).audio.pitch = 0.8f + (collision.relativeVelocity.magnitude * 0.02f);
             }
             ((UnityEngine.Component)this).audio.volume = (this.optionsSettings.scaledVolume * 0.8f);
@@ -486,7 +487,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
     }
     public virtual void OnDisable() {
         if (this.pendingRelease) {
-            this.gameController.ojres2mh = true;
+            this.gameController.RespawnScheduled = true;
         }
     }
     public virtual void Main() {

@@ -60,7 +60,7 @@ public class BrickBonusBlock : MonoBehaviour
 		}
 		CachePrefabs();
 		ReplaceModels();
-		audio.clip = gameController.risbr;
+		audio.clip = gameController.PlutoniumSound;
 	}
 	
 	public virtual void ReplaceModels()
@@ -75,47 +75,47 @@ public class BrickBonusBlock : MonoBehaviour
 			{
 				modelTransform = candidate.transform;
 				object instance = null;
-				if (brick.oluxe == 1)
+				if (brick.shapeIndex == 1)
 				{
 					instance = Instantiate((UnityEngine.Object) (item4Model));
 				}
-				if (brick.oluxe == 2)
+				if (brick.shapeIndex == 2)
 				{
 					instance = Instantiate((UnityEngine.Object) (line4Model));
 				}
-				if (brick.oluxe == 3)
+				if (brick.shapeIndex == 3)
 				{
 					instance = Instantiate((UnityEngine.Object) (line4Model));
 				}
-				if (brick.oluxe == 4)
+				if (brick.shapeIndex == 4)
 				{
 					instance = Instantiate((UnityEngine.Object) (cubeModel));
 				}
-				if (brick.oluxe == 5)
+				if (brick.shapeIndex == 5)
 				{
 					instance = Instantiate((UnityEngine.Object) (zModel));
 				}
-				if (brick.oluxe == 6)
+				if (brick.shapeIndex == 6)
 				{
 					instance = Instantiate((UnityEngine.Object) (zModel));
 				}
-				if (brick.oluxe == 7)
+				if (brick.shapeIndex == 7)
 				{
 					instance = Instantiate((UnityEngine.Object) (tileModel));
 				}
-				if (brick.oluxe == 8)
+				if (brick.shapeIndex == 8)
 				{
 					instance = Instantiate((UnityEngine.Object) (item1Model));
 				}
-				if (brick.oluxe == 9)
+				if (brick.shapeIndex == 9)
 				{
 					instance = Instantiate((UnityEngine.Object) (item2Model));
 				}
-				if (brick.oluxe == 10)
+				if (brick.shapeIndex == 10)
 				{
 					instance = Instantiate((UnityEngine.Object) (item3Model));
 				}
-				if (brick.oluxe == 11)
+				if (brick.shapeIndex == 11)
 				{
 					instance = Instantiate((UnityEngine.Object) (line3Model));
 				}
@@ -135,7 +135,7 @@ public class BrickBonusBlock : MonoBehaviour
 		cubeModel = blockPrefabs.cubePrefab;
 		item1Model = blockPrefabs.item1Prefab;
 		item2Model = blockPrefabs.item2Prefab;
-		item3Model = blockPrefabs.bops4;
+		item3Model = blockPrefabs.item3Prefab;
 		item4Model = blockPrefabs.item4Prefab;
 		line3Model = blockPrefabs.line3Prefab;
 		line4Model = blockPrefabs.line4Prefab;
@@ -157,7 +157,7 @@ public class BrickBonusBlock : MonoBehaviour
 		}
 		if (comboCount >= 4)
 		{
-			gameController.s0eyery += 1;
+			gameController.PlutoniumCount += 1;
 		}
 		if (!comboActive)
 		{
@@ -205,7 +205,7 @@ public class BrickBonusBlock : MonoBehaviour
 					{
 						audio.PlayOneShot(gameController.PlutoniumAlarm);
 					}
-					audio.PlayOneShot(gameController.risbr);
+					audio.PlayOneShot(gameController.PlutoniumSound);
 				}
 			}
 		}

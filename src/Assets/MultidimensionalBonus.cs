@@ -52,47 +52,47 @@ public class MultidimensionalBonus : MonoBehaviour {
 			{
 				modelTransform = model.transform;
 				Object spawned = null;
-				if (brickBehaviour.oluxe == 1)
+				if (brickBehaviour.shapeIndex == 1)
 				{
 					spawned = Object.Instantiate((item4Prefab as Object));
 				}
-				if (brickBehaviour.oluxe == 2)
+				if (brickBehaviour.shapeIndex == 2)
 				{
 					spawned = Object.Instantiate((line4Prefab as Object));
 				}
-				if (brickBehaviour.oluxe == 3)
+				if (brickBehaviour.shapeIndex == 3)
 				{
 					spawned = Object.Instantiate((line4Prefab as Object));
 				}
-				if (brickBehaviour.oluxe == 4)
+				if (brickBehaviour.shapeIndex == 4)
 				{
 					spawned = Object.Instantiate((cubePrefab as Object));
 				}
-				if (brickBehaviour.oluxe == 5)
+				if (brickBehaviour.shapeIndex == 5)
 				{
 					spawned = Object.Instantiate((zPrefab as Object));
 				}
-				if (brickBehaviour.oluxe == 6)
+				if (brickBehaviour.shapeIndex == 6)
 				{
 					spawned = Object.Instantiate((zPrefab as Object));
 				}
-				if (brickBehaviour.oluxe == 7)
+				if (brickBehaviour.shapeIndex == 7)
 				{
 					spawned = Object.Instantiate((tilePrefab as Object));
 				}
-				if (brickBehaviour.oluxe == 8)
+				if (brickBehaviour.shapeIndex == 8)
 				{
 					spawned = Object.Instantiate((item1Prefab as Object));
 				}
-				if (brickBehaviour.oluxe == 9)
+				if (brickBehaviour.shapeIndex == 9)
 				{
 					spawned = Object.Instantiate((item2Prefab as Object));
 				}
-				if (brickBehaviour.oluxe == 10)
+				if (brickBehaviour.shapeIndex == 10)
 				{
 					spawned = Object.Instantiate((item3Prefab as Object));
 				}
-				if (brickBehaviour.oluxe == 11)
+				if (brickBehaviour.shapeIndex == 11)
 				{
 					spawned = Object.Instantiate((line3Prefab as Object));
 				}
@@ -111,7 +111,7 @@ public class MultidimensionalBonus : MonoBehaviour {
 		cubePrefab = prefabs.cubePrefab;
 		item1Prefab = prefabs.item1Prefab;
 		item2Prefab = prefabs.item2Prefab;
-		item3Prefab = prefabs.bops4;
+		item3Prefab = prefabs.item3Prefab;
 		item4Prefab = prefabs.item4Prefab;
 		line3Prefab = prefabs.line3Prefab;
 		line4Prefab = prefabs.line4Prefab;

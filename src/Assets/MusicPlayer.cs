@@ -94,7 +94,7 @@ public class MusicPlayer : UnityEngine.MonoBehaviour
 			this.isFadingOut = true;
 			((UnityEngine.MonoBehaviour)this).StartCoroutine(this.FadeOutRoutine());
 		}
-		((UnityEngine.Component)this).audio.mute = this.audioOptions.wg0cobkk;
+		((UnityEngine.Component)this).audio.mute = this.audioOptions.musicMuted;
 	}
 
 	public virtual System.Collections.IEnumerator FadeOutRoutine()

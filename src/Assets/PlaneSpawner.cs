@@ -18,9 +18,9 @@ public class PlaneSpawner : MonoBehaviour
 	public virtual void SpawnPlanes()
 	{
 		object spawned = null;
-		if (brick.oluxe == 1)
+		if (brick.shapeIndex == 1)
 		{
-			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			spawned = Instantiate((UnityEngine.Object) (gameController.ZAuraPrefab), transform.position, transform.rotation);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
 			while (children.MoveNext())
 			{
@@ -42,9 +42,9 @@ public class PlaneSpawner : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
 			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{-0.5f, 1, 0}, typeof(MonoBehaviour));
 		}
-		if (brick.oluxe == 2)
+		if (brick.shapeIndex == 2)
 		{
-			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			spawned = Instantiate((UnityEngine.Object) (gameController.ZAuraPrefab), transform.position, transform.rotation);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
 			while (children.MoveNext())
 			{
@@ -68,9 +68,9 @@ public class PlaneSpawner : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
 			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0, 0.5f, 0}, typeof(MonoBehaviour));
 		}
-		if (brick.oluxe == 3)
+		if (brick.shapeIndex == 3)
 		{
-			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			spawned = Instantiate((UnityEngine.Object) (gameController.ZAuraPrefab), transform.position, transform.rotation);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
 			while (children.MoveNext())
 			{
@@ -96,9 +96,9 @@ public class PlaneSpawner : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
 			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0, 0.5f, 0}, typeof(MonoBehaviour));
 		}
-		if (brick.oluxe == 4)
+		if (brick.shapeIndex == 4)
 		{
-			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			spawned = Instantiate((UnityEngine.Object) (gameController.ZAuraPrefab), transform.position, transform.rotation);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
 			while (children.MoveNext())
 			{
@@ -120,9 +120,9 @@ public class PlaneSpawner : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
 			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0, 0, 0}, typeof(MonoBehaviour));
 		}
-		if (brick.oluxe == 5)
+		if (brick.shapeIndex == 5)
 		{
-			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			spawned = Instantiate((UnityEngine.Object) (gameController.ZAuraPrefab), transform.position, transform.rotation);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
 			while (children.MoveNext())
 			{
@@ -146,9 +146,9 @@ public class PlaneSpawner : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
 			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{-0.5f, 0, 0}, typeof(MonoBehaviour));
 		}
-		if (brick.oluxe == 6)
+		if (brick.shapeIndex == 6)
 		{
-			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			spawned = Instantiate((UnityEngine.Object) (gameController.ZAuraPrefab), transform.position, transform.rotation);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
 			while (children.MoveNext())
 			{
@@ -174,9 +174,9 @@ public class PlaneSpawner : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new global::UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(spawned, "transform", spawnedTransform)});
 			global::UnityScript.Lang.UnityRuntimeServices.Invoke(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"), "Translate", new object[]{0.5f, 0, 0}, typeof(MonoBehaviour));
 		}
-		if (brick.oluxe == 7)
+		if (brick.shapeIndex == 7)
 		{
-			spawned = Instantiate((UnityEngine.Object) (gameController.x0itesg), transform.position, transform.rotation);
+			spawned = Instantiate((UnityEngine.Object) (gameController.ZAuraPrefab), transform.position, transform.rotation);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(global::UnityScript.Lang.UnityRuntimeServices.GetProperty(spawned, "transform"));
 			while (children.MoveNext())
 			{

@@ -101,10 +101,10 @@ public class BrickModelController : UnityEngine.MonoBehaviour
         this.materialLibrary = (LevelLoader)UnityEngine.GameObject.Find("RLD" + this.gameController.LevelIndex.ToString()).GetComponent(typeof(LevelLoader));
         this.brickBehaviour = (BrickBehaviour)this.GetComponent(typeof(BrickBehaviour));
         this.LoadPrefabSlots(RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
-            .gameController.LevelIndex], "tnawn")));
+            .gameController.LevelIndex], "minSize")));
         this.LoadMaterials(RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
-            .gameController.LevelIndex], "tnawn")), RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
-            .gameController.LevelIndex], "wcj4v4")));
+            .gameController.LevelIndex], "minSize")), RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
+            .gameController.LevelIndex], "maxSize")));
         this.BuildVariantList();
         int childIndex = 0;
         foreach (UnityEngine.Transform child in this.transform)
@@ -240,7 +240,7 @@ public class BrickModelController : UnityEngine.MonoBehaviour
                 planeTransform.parent = this.transform;
 
                 placed = true;
-                this.brickBehaviour.oluxe = 7 + variant;
+                this.brickBehaviour.shapeIndex = 7 + variant;
                 for (int turn = 0; turn < 4; turn++)
                 {
                     if (!fits)
@@ -368,7 +368,7 @@ public class BrickModelController : UnityEngine.MonoBehaviour
         this.cubePrefab = this.materialLibrary.cubePrefab;
         this.item1Prefab = this.materialLibrary.item1Prefab;
         this.item2Prefab = this.materialLibrary.item2Prefab;
-        this.item3Prefab = this.materialLibrary.bops4;
+        this.item3Prefab = this.materialLibrary.item3Prefab;
         this.item4Prefab = this.materialLibrary.item4Prefab;
         this.line3Prefab = this.materialLibrary.line3Prefab;
         this.line4Prefab = this.materialLibrary.line4Prefab;
@@ -380,7 +380,7 @@ public class BrickModelController : UnityEngine.MonoBehaviour
     {
         this.cubeMaterial = (UnityEngine.Material) RuntimeServices.Coerce(this.materialLibrary.cubeMaterial, typeof(
         UnityEngine.Material));
-        this.item1Material = (UnityEngine.Material) RuntimeServices.Coerce(this.materialLibrary.spokfl, typeof(
+        this.item1Material = (UnityEngine.Material) RuntimeServices.Coerce(this.materialLibrary.item1Material, typeof(
         UnityEngine.Material));
         this.item2Material = (UnityEngine.Material) RuntimeServices.Coerce(this.materialLibrary.item2Material, typeof(
         UnityEngine.Material));
@@ -440,7 +440,7 @@ public class BrickModelController : UnityEngine.MonoBehaviour
         object piece = null;
         if (pieceType == 8 || pieceType == 9 || pieceType == 10 || pieceType == 11)
         {
-            piece = UnityEngine.Object.Instantiate((UnityEngine.Object)RuntimeServices.Coerce(this.gameController.x0itesg, typeof(UnityEngine.Object)), position, UnityEngine.Quaternion.identity);
+            piece = UnityEngine.Object.Instantiate((UnityEngine.Object)RuntimeServices.Coerce(this.gameController.ZAuraPrefab, typeof(UnityEngine.Object)), position, UnityEngine.Quaternion.identity);
             UnityEngine.Transform pieceTransform = TransformOf(piece);
             pieceTransform.Rotate(UnityEngine.Vector3.up * 180f);
             foreach (UnityEngine.Transform child in pieceTransform)

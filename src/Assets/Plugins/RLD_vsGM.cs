@@ -52,8 +52,8 @@ public class PieceDisplay : MonoBehaviour {
 		CurrentSet=(LevelLoader) GameObject.Find("RLD"+gameController.LevelIndex).GetComponent(typeof(LevelLoader));
 		
 		now_index=gameController.LevelIndex;
-		LoadSetPrefabs(ThemeValue("tnawn"));
-		LoadSetMaterials(ThemeValue("tnawn"), ThemeValue("wcj4v4"));
+		LoadSetPrefabs(ThemeValue("minSize"));
+		LoadSetMaterials(ThemeValue("minSize"), ThemeValue("maxSize"));
 		RefreshPieceTypes();
 		for(int i=0;i<3;i++){
 			Vector3 POS=new Vector3(-6.9f, 8.55f-(i*2.18f), 0.07f);
@@ -74,15 +74,15 @@ public class PieceDisplay : MonoBehaviour {
 		if(now_index!=gameController.LevelIndex){
 			now_index=gameController.LevelIndex;
 			CurrentSet=(LevelLoader) GameObject.Find("RLD"+gameController.LevelIndex).GetComponent(typeof(LevelLoader));
-			LoadSetPrefabs(ThemeValue("tnawn"));
+			LoadSetPrefabs(ThemeValue("minSize"));
 
-			LoadSetMaterials(ThemeValue("tnawn"), ThemeValue("wcj4v4"));
+			LoadSetMaterials(ThemeValue("minSize"), ThemeValue("maxSize"));
 		}
 
-		if(gameController.REFRESH_AVAIL){
+		if(gameController.SpawnReady){
 			RefreshPieceTypes();
 			RespawnPieces();
-			gameController.REFRESH_AVAIL=false;
+			gameController.SpawnReady=false;
 
 		}
 	}

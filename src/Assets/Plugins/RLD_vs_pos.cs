@@ -17,7 +17,7 @@ public class GridTracker : MonoBehaviour {
 		if(other.gameObject.transform.parent.rigidbody){
 			if(other.gameObject.transform.parent.rigidbody.velocity.y>-1){
 		if(other.gameObject.transform.parent.rigidbody.velocity.y<1)
-			if(!((FallingPiece) other.GetComponent(typeof(FallingPiece))).IsLocked) gameController.BlockGrid[((int) (transform.position.y+9.5f))][((int) (transform.position.x+4.5f))]=other.gameObject;	
+			if(((FallingPiece) other.GetComponent(typeof(FallingPiece))).IsLocked == 0) gameController.BlockGrid[((int) (transform.position.y+9.5f))][((int) (transform.position.x+4.5f))]=other.gameObject;	
 			}
 		gameController.ColorGrid[((int) (transform.position.y+9.5f))][((int) (transform.position.x+4.5f))]=other.gameObject;	
 	}}

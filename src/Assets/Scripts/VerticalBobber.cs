@@ -21,9 +21,9 @@ public class VerticalBobber : MonoBehaviour
     public virtual void Update()
     {
         updateTimer -= Time.deltaTime;
-        if (updateTimer <= 0 && gameController.HighestBlock)
+        if (updateTimer <= 0 && (GameObject)gameController.HighestBlock)
         {
-            targetHeight = 16f + gameController.HighestBlock.transform.position.y * 0.5f;
+            targetHeight = 16f + ((GameObject)gameController.HighestBlock).transform.position.y * 0.5f;
             updateTimer = 1.0f;
         }
         if (targetHeight > transform.position.y)

@@ -79,17 +79,17 @@ modelTransform = model.transform;
 
 Object prefabInstance = null; 
 
-					if (brickBehaviour.oluxe == 1) {	prefabInstance = Instantiate(item4Prefab); }
-					if (brickBehaviour.oluxe == 2) {	prefabInstance = Instantiate(line4Prefab); }
-					if (brickBehaviour.oluxe == 3) {	prefabInstance = Instantiate(line4Prefab); }
-					if (brickBehaviour.oluxe == 4) {	prefabInstance = Instantiate(cubePrefab); }
-					if (brickBehaviour.oluxe == 5) {	prefabInstance = Instantiate(zPrefab); }
-					if (brickBehaviour.oluxe == 6) {	prefabInstance = Instantiate(zPrefab); }
-					if (brickBehaviour.oluxe == 7) {	prefabInstance = Instantiate(tilePrefab); }
-					if (brickBehaviour.oluxe == 8) {	prefabInstance = Instantiate(item1Prefab); }
-					if (brickBehaviour.oluxe == 9) {	prefabInstance = Instantiate(item2Prefab); }
-					if (brickBehaviour.oluxe == 10) {	prefabInstance = Instantiate(item3Prefab); }
-					if (brickBehaviour.oluxe == 11) {	prefabInstance = Instantiate(line3Prefab); }
+					if (brickBehaviour.shapeIndex == 1) {	prefabInstance = Instantiate(item4Prefab); }
+					if (brickBehaviour.shapeIndex == 2) {	prefabInstance = Instantiate(line4Prefab); }
+					if (brickBehaviour.shapeIndex == 3) {	prefabInstance = Instantiate(line4Prefab); }
+					if (brickBehaviour.shapeIndex == 4) {	prefabInstance = Instantiate(cubePrefab); }
+					if (brickBehaviour.shapeIndex == 5) {	prefabInstance = Instantiate(zPrefab); }
+					if (brickBehaviour.shapeIndex == 6) {	prefabInstance = Instantiate(zPrefab); }
+					if (brickBehaviour.shapeIndex == 7) {	prefabInstance = Instantiate(tilePrefab); }
+					if (brickBehaviour.shapeIndex == 8) {	prefabInstance = Instantiate(item1Prefab); }
+					if (brickBehaviour.shapeIndex == 9) {	prefabInstance = Instantiate(item2Prefab); }
+					if (brickBehaviour.shapeIndex == 10) {	prefabInstance = Instantiate(item3Prefab); }
+					if (brickBehaviour.shapeIndex == 11) {	prefabInstance = Instantiate(line3Prefab); }
 					
 					GameObject instanceObject = ToGameObject(prefabInstance);
 					
@@ -106,15 +106,15 @@ Object prefabInstance = null;
 
 		public void LoadPrefabs() {
 
-			cubePrefab		=	bonusPrefabs.cubePrefab;
-			item1Prefab		=	bonusPrefabs.item1Prefab;
-			item2Prefab			=	bonusPrefabs.item2Prefab;
-			item3Prefab			=	bonusPrefabs.bops4;
-item4Prefab			=	bonusPrefabs.item4Prefab;
-			line3Prefab			=	bonusPrefabs.line3Prefab;
-			line4Prefab			=	bonusPrefabs.line4Prefab;
-			tilePrefab			=	bonusPrefabs.tilePrefab;
-			zPrefab			=	bonusPrefabs.zPrefab;
+			cubePrefab		= (Object)bonusPrefabs.cubePrefab;
+			item1Prefab		= (Object)bonusPrefabs.item1Prefab;
+			item2Prefab			= (Object)bonusPrefabs.item2Prefab;
+			item3Prefab			= (Object)bonusPrefabs.item3Prefab;
+item4Prefab			= (Object)bonusPrefabs.item4Prefab;
+			line3Prefab			= (Object)bonusPrefabs.line3Prefab;
+			line4Prefab			= (Object)bonusPrefabs.line4Prefab;
+			tilePrefab			= (Object)bonusPrefabs.tilePrefab;
+			zPrefab			= (Object)bonusPrefabs.zPrefab;
 			}
 		
 		private static GameObject ToGameObject(Object instance) {
@@ -153,7 +153,7 @@ item4Prefab			=	bonusPrefabs.item4Prefab;
 
 if (!GameObject.Find("antimatter_snd_pref(Clone)")) {
 
-GameObject sound = ToGameObject(Instantiate(gameController.AntimatterSoundPrefab));
+GameObject sound = ToGameObject(Instantiate((Object)gameController.AntimatterSoundPrefab));
 
 float pitch = 0.8f + (collision.relativeVelocity.magnitude) * 0.02f;
 
@@ -178,7 +178,7 @@ Quaternion rotation = Quaternion.identity;
 
 	 if (position.y < -9.8f) position.y = -9.8f; 
 
- GameObject splash = ToGameObject(Instantiate(gameController.AntimatterSplashPrefab, position, rotation));
+ GameObject splash = ToGameObject(Instantiate((Object)gameController.AntimatterSplashPrefab, position, rotation));
 
 	 Transform splashTransform = splash.transform;
 	 Vector3 splashPosition = splashTransform.position;

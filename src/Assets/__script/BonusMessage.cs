@@ -104,7 +104,7 @@ audio.volume = optionsSettings.scaledVolume;
 		if (table_showPause == false && Input.anyKeyDown && Input.anyKey) {  
 						
 			
-		if (gameController.uiph == false) {
+		if (gameController.IsPauseOverlayShown == false) {
 		 
 		 Time.timeScale = previousTimeScale;
 		 

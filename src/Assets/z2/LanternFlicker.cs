@@ -38,7 +38,7 @@ public class LanternFlicker : UnityEngine.MonoBehaviour
 	{
 		this.gameController = ((GameController)UnityEngine.GameObject.Find("_main").GetComponent(typeof(GameController)));
 		this.CollectLanterns();
-		this.startAngleY = ((PieceState)this.lanterns[0]).Tag.eulerAngles.y;
+		this.startAngleY = ((UnityEngine.Transform)((PieceState)this.lanterns[0]).Tag).eulerAngles.y;
 		this.isRotating = true;
 		this.pulseTimerRunning = true;
 		this.pulseTimer = UnityEngine.Random.Range(this.minPulseDelay,this.maxPulseDelay);
@@ -78,23 +78,23 @@ public class LanternFlicker : UnityEngine.MonoBehaviour
 			while (lanternEnumerator.MoveNext())
 			{
 				PieceState lantern = ((PieceState)lanternEnumerator.Current);
-				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"y0gm7u"))
+				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"showBorder"))
 				{
-					lantern.Tag.transform.Rotate((UnityEngine.Vector3.up * UnityEngine.Time.deltaTime * 25),UnityEngine.Space.Self);
+					((UnityEngine.Transform)lantern.Tag).transform.Rotate((UnityEngine.Vector3.up * UnityEngine.Time.deltaTime * 25),UnityEngine.Space.Self);
 				}
-				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"mgwnm"))
+				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"allowFlip"))
 				{
-					lantern.Tag.transform.Rotate((UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * 40),UnityEngine.Space.Self);
+					((UnityEngine.Transform)lantern.Tag).transform.Rotate((UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * 40),UnityEngine.Space.Self);
 				}
 			}
-			if((((PieceState)this.lanterns[0]).Tag.eulerAngles.y < this.startAngleY && ((PieceState)this.lanterns[0]).Tag.eulerAngles.y >= this.startAngleY - 2))
+			if((((UnityEngine.Transform)((PieceState)this.lanterns[0]).Tag).eulerAngles.y < this.startAngleY && ((UnityEngine.Transform)((PieceState)this.lanterns[0]).Tag).eulerAngles.y >= this.startAngleY - 2))
 			{
 				this.isRotating = false;
 				System.Collections.IEnumerator restoreEnumerator = this.lanterns.GetEnumerator();
 				while (restoreEnumerator.MoveNext())
 				{
 					PieceState lantern = ((PieceState)restoreEnumerator.Current);
-					lantern.Tag.transform.rotation = lantern.Rotation;
+					((UnityEngine.Transform)lantern.Tag).transform.rotation = lantern.Rotation;
 				}
 				this.swingTimerRunning = true;
 				this.swingTimer = UnityEngine.Random.Range(this.minSwingDelay,this.maxSwingDelay);
@@ -108,18 +108,18 @@ public class LanternFlicker : UnityEngine.MonoBehaviour
 		PieceState lantern = ((PieceState)this.lanterns[index]);
 		for (int i = 0; i < 2; i++)
 		{
-			lantern.Tag.light.intensity = lantern.Offset * 0.55f;
+			((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset * 0.55f;
 			yield return new UnityEngine.WaitForSeconds(0.12f);
-			lantern.Tag.light.intensity = lantern.Offset;
+			((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset;
 			yield return new UnityEngine.WaitForSeconds(0.12f);
 		}
-		lantern.Tag.light.intensity = lantern.Offset * 0.55f;
+		((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset * 0.55f;
 		yield return new UnityEngine.WaitForSeconds(0.6f);
-		lantern.Tag.light.intensity = lantern.Offset;
+		((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset;
 		yield return new UnityEngine.WaitForSeconds(0.12f);
-		lantern.Tag.light.intensity = lantern.Offset * 0.55f;
+		((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset * 0.55f;
 		yield return new UnityEngine.WaitForSeconds(0.12f);
-		lantern.Tag.light.intensity = lantern.Offset;
+		((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset;
 	}
 
 	public virtual System.Collections.IEnumerator QuickFlickerSequence()
@@ -128,9 +128,9 @@ public class LanternFlicker : UnityEngine.MonoBehaviour
 		PieceState lantern = ((PieceState)this.lanterns[index]);
 		for (int i = 0; i < 2; i++)
 		{
-			lantern.Tag.light.intensity = lantern.Offset * 0.5f;
+			((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset * 0.5f;
 			yield return new UnityEngine.WaitForSeconds(0.12f);
-			lantern.Tag.light.intensity = lantern.Offset;
+			((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset;
 			yield return new UnityEngine.WaitForSeconds(0.12f);
 		}
 	}
@@ -139,9 +139,9 @@ public class LanternFlicker : UnityEngine.MonoBehaviour
 	{
 		int index = ((int)UnityEngine.Mathf.Round(((float)UnityEngine.Random.Range(0,this.lanterns.length))));
 		PieceState lantern = ((PieceState)this.lanterns[index]);
-		lantern.Tag.light.intensity = lantern.Offset * 0.5f;
+		((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset * 0.5f;
 		yield return new UnityEngine.WaitForSeconds(0.5f);
-		lantern.Tag.light.intensity = lantern.Offset;
+		((UnityEngine.Transform)lantern.Tag).light.intensity = lantern.Offset;
 	}
 
 	public virtual void CollectLanterns()

@@ -36,11 +36,11 @@ public class PuzzlePiece : MonoBehaviour {
 	public void LoadTextures () {
 		cubeTexture = (Texture2D)textureSet.cubeTeleport;
 		i1Texture = (Texture2D)textureSet.i1Teleport;
-		i2Texture = (Texture2D)textureSet.hcud;
+		i2Texture = (Texture2D)textureSet.i2Teleport;
 		i3Texture = (Texture2D)textureSet.i3Teleport;
 		i4Texture = (Texture2D)textureSet.i4Teleport;
 		l3Texture = (Texture2D)textureSet.l3Teleport;
-		l2Texture = (Texture2D)textureSet.pjag;
+		l2Texture = (Texture2D)textureSet.l4Teleport;
 		tTexture = (Texture2D)textureSet.tTeleport;
 		zTexture = (Texture2D)textureSet.zTeleport;
 	}
@@ -69,7 +69,7 @@ public class PuzzlePiece : MonoBehaviour {
 	
 	public void SpawnPiece () {
 		GameObject piece = null;
-		if(brick.oluxe == 1){ piece = (GameObject)Instantiate((Object)gameController.ootd6sh, transform.position, transform.rotation);
+		if(brick.shapeIndex == 1){ piece = (GameObject)Instantiate((Object)gameController.TeleportObject, transform.position, transform.rotation);
 			foreach(Transform child in piece.transform){
 				if(child.name == "Plane"){
 					child.localScale = new Vector3(0.3f, child.localScale.y, 0.6f);
@@ -79,7 +79,7 @@ public class PuzzlePiece : MonoBehaviour {
 			piece.transform.parent = transform;
 			piece.transform.Translate(-0.5f, 1, 0);
 		}
-		if(brick.oluxe == 2){ piece = (GameObject)Instantiate((Object)gameController.ootd6sh, transform.position, transform.rotation);
+		if(brick.shapeIndex == 2){ piece = (GameObject)Instantiate((Object)gameController.TeleportObject, transform.position, transform.rotation);
 			foreach(Transform child in piece.transform){
 				if(child.name == "Plane"){
 					child.localScale = new Vector3(0.4f, child.localScale.y, 0.5f);
@@ -90,7 +90,7 @@ public class PuzzlePiece : MonoBehaviour {
 			piece.transform.parent = transform;
 			piece.transform.Translate(0, 0.5f, 0);
 		}
-		if(brick.oluxe == 3){ piece = (GameObject)Instantiate((Object)gameController.ootd6sh, transform.position, transform.rotation);
+		if(brick.shapeIndex == 3){ piece = (GameObject)Instantiate((Object)gameController.TeleportObject, transform.position, transform.rotation);
 			foreach(Transform child in piece.transform){
 				if(child.name == "Plane"){
 					child.localScale = new Vector3(0.4f, child.localScale.y, 0.5f);
@@ -102,7 +102,7 @@ public class PuzzlePiece : MonoBehaviour {
 			piece.transform.parent = transform;
 			piece.transform.Translate(0, 0.5f, 0);
 		}
-		if(brick.oluxe == 4){ piece = (GameObject)Instantiate((Object)gameController.ootd6sh, transform.position, transform.rotation);
+		if(brick.shapeIndex == 4){ piece = (GameObject)Instantiate((Object)gameController.TeleportObject, transform.position, transform.rotation);
 			foreach(Transform child in piece.transform){
 				if(child.name == "Plane"){
 					child.localScale = new Vector3(0.4f, child.localScale.y, 0.4f);
@@ -112,7 +112,7 @@ public class PuzzlePiece : MonoBehaviour {
 			piece.transform.parent = transform;
 			piece.transform.Translate(0, 0, 0);
 		}
-		if(brick.oluxe == 5){ piece = (GameObject)Instantiate((Object)gameController.ootd6sh, transform.position, transform.rotation);
+		if(brick.shapeIndex == 5){ piece = (GameObject)Instantiate((Object)gameController.TeleportObject, transform.position, transform.rotation);
 			foreach(Transform child in piece.transform){
 				if(child.name == "Plane"){
 					child.localScale = new Vector3(0.4f, child.localScale.y, 0.5f);
@@ -123,7 +123,7 @@ public class PuzzlePiece : MonoBehaviour {
 			piece.transform.parent = transform;
 			piece.transform.Translate(-0.5f, 0, 0);
 		}
-		if(brick.oluxe == 6){ piece = (GameObject)Instantiate((Object)gameController.ootd6sh, transform.position, transform.rotation);
+		if(brick.shapeIndex == 6){ piece = (GameObject)Instantiate((Object)gameController.TeleportObject, transform.position, transform.rotation);
 			foreach(Transform child in piece.transform){
 				if(child.name == "Plane"){
 					child.localScale = new Vector3(0.4f, child.localScale.y, 0.5f);
@@ -135,7 +135,7 @@ public class PuzzlePiece : MonoBehaviour {
 			piece.transform.parent = transform;
 			piece.transform.Translate(0.5f, 0, 0);
 		}
-		if(brick.oluxe == 7){ piece = (GameObject)Instantiate((Object)gameController.ootd6sh, transform.position, transform.rotation);
+		if(brick.shapeIndex == 7){ piece = (GameObject)Instantiate((Object)gameController.TeleportObject, transform.position, transform.rotation);
 			foreach(Transform child in piece.transform){
 				if(child.name == "Plane"){
 					child.localScale = new Vector3(0.4f, child.localScale.y, 0.5f);
@@ -146,9 +146,9 @@ public class PuzzlePiece : MonoBehaviour {
 			piece.transform.parent = transform;
 			piece.transform.Translate(0, 0.5f, 0);
 		}
-		if(brick.oluxe == 8){
+		if(brick.shapeIndex == 8){
 			foreach(Transform model in transform){
-				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.ootd6sh, model.position, model.rotation);
+				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.TeleportObject, model.position, model.rotation);
 			}
 			if(piece){
 				foreach(Transform child in piece.transform){
@@ -161,9 +161,9 @@ public class PuzzlePiece : MonoBehaviour {
 				piece.transform.Translate(0, 0, 0);
 			}
 		}
-		if(brick.oluxe == 9){
+		if(brick.shapeIndex == 9){
 			foreach(Transform model in transform){
-				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.ootd6sh, model.position, model.rotation);
+				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.TeleportObject, model.position, model.rotation);
 			}
 			if(piece){
 				foreach(Transform child in piece.transform){
@@ -176,9 +176,9 @@ public class PuzzlePiece : MonoBehaviour {
 				piece.transform.Translate(0, 0.5f, 0);
 			}
 		}
-		if(brick.oluxe == 10){
+		if(brick.shapeIndex == 10){
 			foreach(Transform model in transform){
-				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.ootd6sh, model.position, model.rotation);
+				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.TeleportObject, model.position, model.rotation);
 			}
 			if(piece){
 				foreach(Transform child in piece.transform){
@@ -191,9 +191,9 @@ public class PuzzlePiece : MonoBehaviour {
 				piece.transform.Translate(0, 1, 0);
 			}
 		}
-		if(brick.oluxe == 11){
+		if(brick.shapeIndex == 11){
 			foreach(Transform model in transform){
-				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.ootd6sh, model.position, model.rotation);
+				if(model.name == "model") piece = (GameObject)Instantiate((Object)gameController.TeleportObject, model.position, model.rotation);
 			}
 			if(piece){
 				foreach(Transform child in piece.transform){

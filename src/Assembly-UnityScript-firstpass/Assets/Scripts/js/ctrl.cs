@@ -226,12 +226,12 @@ public class GameController : MonoBehaviour
             ThemeSettings theme = new ThemeSettings();
             if (level == 0)
             {
-                theme.tnawn = 1;
+                theme.minSize = 1;
                 theme.maxSize = 1;
             }
             if (level == 1)
             {
-                theme.tnawn = 1;
+                theme.minSize = 1;
                 theme.maxSize = 1;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -251,7 +251,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 2)
             {
-                theme.tnawn = 1;
+                theme.minSize = 1;
                 theme.maxSize = 2;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -271,7 +271,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 3)
             {
-                theme.tnawn = 1;
+                theme.minSize = 1;
                 theme.maxSize = 3;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -291,7 +291,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 4)
             {
-                theme.tnawn = 1;
+                theme.minSize = 1;
                 theme.maxSize = 4;
                 theme.primaryColor = new Color(1f, 0.603f, 0.376f, 1f);
                 theme.secondaryColor = new Color(1f, 0.368f, 0f, 1f);
@@ -311,7 +311,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 5)
             {
-                theme.tnawn = 2;
+                theme.minSize = 2;
                 theme.maxSize = 5;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -331,7 +331,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 6)
             {
-                theme.tnawn = 2;
+                theme.minSize = 2;
                 theme.maxSize = 6;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -351,7 +351,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 7)
             {
-                theme.tnawn = 2;
+                theme.minSize = 2;
                 theme.maxSize = 7;
                 theme.primaryColor = new Color(0f, 0.992f, 1f, 1f);
                 theme.secondaryColor = new Color(0f, 0.992f, 1f, 1f);
@@ -371,7 +371,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 8)
             {
-                theme.tnawn = 2;
+                theme.minSize = 2;
                 theme.maxSize = 8;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -391,7 +391,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 9)
             {
-                theme.tnawn = 1;
+                theme.minSize = 1;
                 theme.maxSize = 9;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -411,7 +411,7 @@ public class GameController : MonoBehaviour
             }
             if (level == 10)
             {
-                theme.tnawn = 3;
+                theme.minSize = 3;
                 theme.maxSize = 10;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -431,7 +431,7 @@ public class GameController : MonoBehaviour
             }
             if (level > lastLevel)
             {
-                theme.tnawn = 1;
+                theme.minSize = 1;
                 theme.maxSize = 1;
                 theme.primaryColor = new Color(1f, 0.862f, 0.545f, 1f);
                 theme.secondaryColor = new Color(1f, 0.701f, 0f, 1f);
@@ -508,7 +508,7 @@ public class GameController : MonoBehaviour
             SpawnLevelLoader();
             CurrentLevelPrefab = CurrentLevelRoot.levelPrefab;
             CurrentLevelObject = Instantiate((Object)CurrentLevelPrefab);
-            lineClearPrefab = CurrentLevelRoot.urns0;
+            lineClearPrefab = CurrentLevelRoot.lineObject;
             TeleportObject = CurrentLevelRoot.teleportObject;
             ZAuraPrefab = Resources.Load("BonusBlocks/zaura_pref");
             ScoresPanel = Instantiate((Object)scoresBarPrefab);
@@ -1081,19 +1081,19 @@ public class GameController : MonoBehaviour
 
     public virtual void ApplyGraphicsOptions()
     {
-        if (Options.pranv == 0)
+        if (Options.antiAliasing == 0)
         {
             QualitySettings.currentLevel = QualityLevel.Fast;
         }
-        if (Options.pranv == 2)
+        if (Options.antiAliasing == 2)
         {
             QualitySettings.currentLevel = QualityLevel.Simple;
         }
-        if (Options.pranv == 4)
+        if (Options.antiAliasing == 4)
         {
             QualitySettings.currentLevel = QualityLevel.Good;
         }
-        if (Options.pranv == 6)
+        if (Options.antiAliasing == 6)
         {
             QualitySettings.currentLevel = QualityLevel.Beautiful;
         }
@@ -1107,7 +1107,7 @@ public class GameController : MonoBehaviour
         }
         if (musicIcon)
         {
-            ((SoundToggle)musicIcon.GetComponent(typeof(SoundToggle))).soundOn = !Options.wg0cobkk;
+            ((SoundToggle)musicIcon.GetComponent(typeof(SoundToggle))).soundOn = !Options.musicMuted;
         }
     }
 
@@ -1343,7 +1343,7 @@ public class GameController : MonoBehaviour
             popup.renderer.material.SetColor("_Color", footer);
             popup.renderer.material.SetColor("_LightMap_Hue", hover);
             Component scores = GameObject.Find("_scores").GetComponent(typeof(ScoreManager));
-            int score = RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(scores, "taxfb2"));
+            int score = RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(scores, "totalScore"));
             if (score >= 1000)
             {
                 score = (int)(Mathf.Ceil(score * 0.01f) * 100);
@@ -1352,7 +1352,7 @@ public class GameController : MonoBehaviour
             {
                 score = (int)(Mathf.Ceil(score * 0.001f) * 1000);
             }
-            RuntimeServices.SetProperty(scores, "taxfb2", score);
+            RuntimeServices.SetProperty(scores, "totalScore", score);
             if (score >= 5000)
             {
                 Application.ExternalCall("kongregate.stats.submit", "HighScore", score);
