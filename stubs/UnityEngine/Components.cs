@@ -152,7 +152,7 @@ namespace UnityEngine
 
 		string Describe()
 		{
-			return " volume " + volume.ToString(System.Globalization.CultureInfo.InvariantCulture) + (mute ? " muted" : "");
+			return " volume " + volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + (mute ? " muted" : "");
 		}
 	}
 

@@ -390,6 +390,7 @@ namespace UnityEngine
 			public string kind;
 			public string name;
 			public string tag = "Untagged";
+			public Vector3 position;
 			public List<string> components = new List<string>();
 			public List<Entry> children = new List<Entry>();
 		}
@@ -432,6 +433,13 @@ namespace UnityEngine
 				{
 					entry.components.AddRange(rest.Substring(colon + 2).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
 					rest = rest.Substring(0, colon);
+				}
+				int at = rest.IndexOf(" at=");
+				if (at >= 0)
+				{
+					float[] xyz = rest.Substring(at + 4).Trim().Split(',').Select(number => float.Parse(number, CultureInfo.InvariantCulture)).ToArray();
+					entry.position = new Vector3(xyz[0], xyz[1], xyz[2]);
+					rest = rest.Substring(0, at);
 				}
 				int tag = rest.IndexOf(" tag=");
 				if (tag >= 0)
@@ -505,6 +513,7 @@ namespace UnityEngine
 			GameObject prefab = new GameObject(name, false);
 			prefab.tag = entry.tag;
 			prefab.transform.SetParentLocal(parent);
+			prefab.transform.localPosition = entry.position;
 			foreach (string component in entry.components)
 			{
 				string[] parts = component.Split('=');

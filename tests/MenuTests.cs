@@ -1,0 +1,156 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	static void Press(string key)
+	{
+		EngineHost.Frame(false, key);
+		EngineHost.Frame(false);
+	}
+
+	[Fact]
+	public void MainMenuMovesSelectionOpensOptionsAndCreditsAndStartsTheGame()
+	{
+		Game.Boot();
+		MainMenu menu = Game.MenuBehindTheLock();
+		Game.Frames(10);
+		EngineHost.Frame(false, "down");
+		Assert.Equal(1, menu.SelectedIndex);
+		Assert.Contains("sound menu_btn on menu volume 0.8", EngineHost.Log);
+		EngineHost.Frame(false);
+		Press("down");
+		Assert.Equal(2, menu.SelectedIndex);
+		Press("return");
+		Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith("Dmitri [Anvil] Korolev "));
+		EngineHost.Wait(0.3f);
+		Press("x");
+		Assert.False(menu.IsCreditsShown);
+		EngineHost.Wait(0.3f);
+		Press("up");
+		Press("return");
+		Assert.NotNull(GameObject.Find("optionsMenu_pref(Clone)"));
+		Assert.True(menu.Options.debugMode);
+		EngineHost.Wait(0.3f);
+		Press("escape");
+		Assert.Null(GameObject.Find("optionsMenu_pref(Clone)"));
+		Game.Frames(15);
+		Assert.True(menu.IsMenuActive);
+		Press("up");
+		Assert.Equal(0, menu.SelectedIndex);
+		Press("return");
+		Assert.NotNull(GameObject.Find("screen_fade(Clone)"));
+		EngineHost.Wait(1.2f);
+		Assert.NotNull(GameObject.Find("_main").GetComponent<GameController>());
+		Assert.Null(GameObject.Find("menu"));
+	}
+
+	[Fact]
+	public void HoverSelectsWithASoundAndTheLoadingBarShowsUntilBothBundlesAreIn()
+	{
+		Game.Boot();
+		MainMenu menu = Game.MenuBehindTheLock();
+		Game.Frames(10);
+		EngineHost.MoveMouse(150, 500);
+		EngineHost.Frame(false);
+		Assert.Equal(1, menu.SelectedIndex);
+		Assert.Contains("sound menu_btn on menu volume 0.8", EngineHost.Log);
+		menu.Options.pixelHeight = 0;
+		EngineHost.MoveMouse(150, 420);
+		EngineHost.Frame(true);
+		Assert.True(menu.LoadingRequested);
+		Assert.Contains(EngineHost.Drawn, drawn => drawn.StartsWith("texture") && drawn.EndsWith("[loading_line]"));
+		Game.Frames(60);
+		Assert.Null(GameObject.Find("screen_fade(Clone)"));
+		menu.Options.pixelHeight = 1;
+		EngineHost.Frame(false);
+		Assert.NotNull(GameObject.Find("screen_fade(Clone)"));
+	}
+
+	[Fact]
+	public void OptionsWindowChangesEverySettingAndCloses()
+	{
+		Game.Boot();
+		Game.MenuBehindTheLock();
+		Game.Frames(10);
+		Press("down");
+		Press("return");
+		MenuController window = Game.Find<MenuController>("optionsMenu_pref(Clone)");
+		GameOptions options = window.Options;
+		EngineHost.Wait(0.3f);
+		Press("right");
+		Assert.Equal(6, options.antiAliasing);
+		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
+		Press("right");
+		Assert.Equal(0, options.antiAliasing);
+		Assert.Equal(QualityLevel.Fast, QualitySettings.currentLevel);
+		Press("down");
+		Press("return");
+		Assert.False(options.autoSave);
+		Press("down");
+		Press("left");
+		Assert.Equal(70, options.volumeScale);
+		Press("down");
+		Press("right");
+		Assert.Equal(90, options.maxSize);
+		Press("down");
+		Press("return");
+		Assert.False(options.showHud);
+		Assert.False(Camera.main.GetComponent<GlowEffect>().enabled);
+		Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith(" 70%"));
+		Press("down");
+		Press("return");
+		Assert.False(window);
+		Assert.False(options.debugMode);
+	}
+
+	[Fact]
+	public void VolumeStepsWrapAtBothEndsAndAStepUnmutesFirst()
+	{
+		Game.Boot();
+		Game.MenuBehindTheLock();
+		Game.Frames(10);
+		Press("down");
+		Press("return");
+		MenuController window = Game.Find<MenuController>("optionsMenu_pref(Clone)");
+		GameOptions options = window.Options;
+		EngineHost.Wait(0.3f);
+		Press("down");
+		Press("down");
+		Press("down");
+		options.maxSize = 100;
+		Press("right");
+		Assert.Equal(0, options.maxSize);
+		Press("left");
+		Assert.Equal(100, options.maxSize);
+		options.muted = true;
+		options.musicMuted = true;
+		Press("left");
+		Assert.False(options.muted);
+		Assert.False(options.musicMuted);
+		Assert.Equal(100, options.maxSize);
+		Press("up");
+		options.volumeScale = 0;
+		Press("left");
+		Assert.Equal(100, options.volumeScale);
+		Press("right");
+		Assert.Equal(0, options.volumeScale);
+	}
+
+	[Fact]
+	public void SharedBundleFillsTheLoaderAndTheMenuBindsTheFade()
+	{
+		Game.Boot();
+		AssetBundleLoader shared = Game.Find<AssetBundleLoader>("RLD_SH");
+		Assert.True(shared.gameOptions.bundleLoaded);
+		Assert.Equal("detail", ((GameObject)shared.detailPrefab).name);
+		Assert.NotNull(((GameObject)shared.genericAsset).GetComponent<FallingPiece>());
+		Assert.Equal("z_shadow_pref", ((GameObject)shared.aangio).name);
+		Assert.Equal(10, shared.frameDiffuse.length);
+		Assert.Equal("digit7_mask", ((Texture2D)shared.frameMasks[7]).name);
+		MainMenu menu = Game.Find<MainMenu>("menu");
+		Assert.True(menu.SharedLoaderBound);
+		Assert.Same(shared.screenFade, Game.Get(menu, "screenFadePrefab"));
+	}
+}
