@@ -22,10 +22,18 @@ namespace UnityScript.Lang
 			}
 		}
 
+		// As a script array: reading past the end gives null, writing past it grows the array.
 		public object this[int index]
 		{
-			get { return InnerList[index]; }
-			set { InnerList[index] = value; }
+			get { return index >= 0 && index < InnerList.Count ? InnerList[index] : null; }
+			set
+			{
+				if (index >= InnerList.Count)
+				{
+					length = index + 1;
+				}
+				InnerList[index] = value;
+			}
 		}
 
 		public int length
@@ -187,6 +195,10 @@ namespace UnityScript.Lang
 			{
 				return ReadLines((TextReader)target);
 			}
+			if (target is IList)
+			{
+				return new ListUpdateableEnumerator((IList)target);
+			}
 			return ((IEnumerable)target).GetEnumerator();
 		}
 
@@ -199,8 +211,46 @@ namespace UnityScript.Lang
 			}
 		}
 
+		// Writes a changed element back into the list that a for…in loop walks.
 		public static void Update(IEnumerator enumerator, object newValue)
 		{
+			ListUpdateableEnumerator list = enumerator as ListUpdateableEnumerator;
+			if (list != null)
+			{
+				list.Update(newValue);
+			}
+		}
+
+		// A script loop over a list walks it by index, so the loop may change the list as it goes.
+		class ListUpdateableEnumerator : IEnumerator
+		{
+			readonly IList list;
+			int index = -1;
+
+			public ListUpdateableEnumerator(IList list)
+			{
+				this.list = list;
+			}
+
+			public object Current { get { return list[index]; } }
+
+			public bool MoveNext()
+			{
+				return ++index < list.Count;
+			}
+
+			public void Reset()
+			{
+				index = -1;
+			}
+
+			public void Update(object newValue)
+			{
+				if (index < list.Count)
+				{
+					list[index] = newValue;
+				}
+			}
 		}
 
 		public static void PropagateValueTypeChanges(ValueTypeChange[] changes)
