@@ -25,6 +25,18 @@ public static class Game
 		}
 	}
 
+	// Runs frames and gives back all that the game logged in them.
+	public static System.Collections.Generic.List<string> Logged(int count, params string[] keys)
+	{
+		System.Collections.Generic.List<string> all = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < count; i++)
+		{
+			EngineHost.Frame(false, keys);
+			all.AddRange(EngineHost.Log);
+		}
+		return all;
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
@@ -182,5 +194,19 @@ public static class Game
 		Unlock(game.CurrentBlock);
 		Frames(2);
 		return game.CurrentBlock;
+	}
+
+	// A resting piece of the game's own bricks, as physics would leave it.
+	public static GameObject Resting(GameController game, float y, params float[] xs)
+	{
+		GameObject piece = new GameObject("piece");
+		piece.AddComponent<Rigidbody>();
+		foreach (float x in xs)
+		{
+			GameObject brick = (GameObject)Object.Instantiate((Object)game.Prefabs.genericAsset, new Vector3(x, y, 0), Quaternion.identity);
+			brick.name = "brick";
+			brick.transform.parent = piece.transform;
+		}
+		return piece;
 	}
 }

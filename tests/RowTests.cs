@@ -4,20 +4,6 @@ using Xunit;
 
 public class RowTests
 {
-	// A resting piece of the game's own bricks, as physics would leave it.
-	static GameObject Piece(GameController game, float y, params float[] xs)
-	{
-		GameObject piece = new GameObject("piece");
-		piece.AddComponent<Rigidbody>();
-		foreach (float x in xs)
-		{
-			GameObject brick = (GameObject)Object.Instantiate((Object)game.Prefabs.genericAsset, new Vector3(x, y, 0), Quaternion.identity);
-			brick.name = "brick";
-			brick.transform.parent = piece.transform;
-		}
-		return piece;
-	}
-
 	// What the engine reports when bricks rest in the grid's triggers of the bottom row.
 	static void Touch(params GameObject[] pieces)
 	{
@@ -41,8 +27,8 @@ public class RowTests
 	public void AFullLevelRowOfSeveralPiecesClears()
 	{
 		GameController game = Ready();
-		GameObject left = Piece(game, -9.5f, -4.5f, -3.5f, -2.5f, -1.5f);
-		GameObject right = Piece(game, -9.5f, -0.5f, 0.5f, 1.5f, 2.5f, 3.5f, 4.5f);
+		GameObject left = Game.Resting(game, -9.5f, -4.5f, -3.5f, -2.5f, -1.5f);
+		GameObject right = Game.Resting(game, -9.5f, -0.5f, 0.5f, 1.5f, 2.5f, 3.5f, 4.5f);
 		Game.Frames(2);
 		Touch(left, right);
 		EngineHost.Wait(0.35f);
@@ -59,12 +45,12 @@ public class RowTests
 	public void ARowDoesNotClearWhenAHoleATiltAStepOrADoubledBrickIsInIt()
 	{
 		GameController game = Ready();
-		GameObject holed = Piece(game, -9.5f, -4.5f, -3.5f, -2.5f, -1.5f, -0.5f, 0.5f, 1.5f, 2.5f, 3.5f);
+		GameObject holed = Game.Resting(game, -9.5f, -4.5f, -3.5f, -2.5f, -1.5f, -0.5f, 0.5f, 1.5f, 2.5f, 3.5f);
 		Game.Frames(2);
 		Touch(holed);
 		EngineHost.Wait(0.35f);
 		Assert.Equal(18, game.RemainingBlocks);
-		GameObject last = Piece(game, -9.5f, 4.5f);
+		GameObject last = Game.Resting(game, -9.5f, 4.5f);
 		Transform lastBrick = last.transform.Cast<Transform>().First();
 		lastBrick.Rotate(Vector3.forward * 30);
 		Game.Frames(2);
@@ -93,8 +79,8 @@ public class RowTests
 		game.AllowSpawn();
 		GameObject cursed = Game.SpawnPiece(game);
 		cursed.transform.position = new Vector3(0, 0, 0);
-		GameObject row = Piece(game, -9.5f, -4.5f, -3.5f, -2.5f, -1.5f, -0.5f);
-		GameObject rest = Piece(game, -9.5f, 0.5f, 1.5f, 2.5f, 3.5f, 4.5f);
+		GameObject row = Game.Resting(game, -9.5f, -4.5f, -3.5f, -2.5f, -1.5f, -0.5f);
+		GameObject rest = Game.Resting(game, -9.5f, 0.5f, 1.5f, 2.5f, 3.5f, 4.5f);
 		Game.Frames(2);
 		int others = EngineHost.Objects.Count(o => o.name == "brick" && o.transform.parent != row.transform && o.transform.parent != rest.transform);
 		Touch(row, rest);
