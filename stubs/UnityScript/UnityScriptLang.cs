@@ -28,14 +28,15 @@ namespace UnityScript.Lang
 			get { return index >= 0 && index < InnerList.Count ? InnerList[index] : null; }
 			set
 			{
-				if (index >= InnerList.Count)
+				while (InnerList.Count <= index)
 				{
-					length = index + 1;
+					InnerList.Add(null);
 				}
 				InnerList[index] = value;
 			}
 		}
 
+		// Setting the length keeps the first items, as a cap.
 		public int length
 		{
 			get { return InnerList.Count; }
@@ -44,10 +45,6 @@ namespace UnityScript.Lang
 				while (InnerList.Count > value)
 				{
 					InnerList.RemoveAt(InnerList.Count - 1);
-				}
-				while (InnerList.Count < value)
-				{
-					InnerList.Add(null);
 				}
 			}
 		}
