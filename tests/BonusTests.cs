@@ -24,7 +24,7 @@ public class BonusTests
 	public void ClearingThreeRowsShowsTheGoldMessageAndQueuesGoldOntoTheNextPiece()
 	{
 		GameController game = Game.StartGame();
-		Game.SpawnPiece(game).transform.position = Vector3.zero;
+		Game.SpawnPiece(game).transform.position = new Vector3(0, 0, 0);
 		game.UnlockBonuses(3);
 		Game.Frames(1);
 		Assert.NotNull(GameObject.Find("message_gold_pref(Clone)"));
@@ -97,7 +97,7 @@ public class BonusTests
 		Assert.NotNull(GameObject.Find("antimatter_snd_pref(Clone)"));
 		EngineHost.Wait(0.6f);
 		Assert.False(touch.collider.gameObject);
-		Assert.Equal(1, resting.transform.childCount);
+		Assert.Equal(1, resting.transform.Cast<Transform>().Count());
 	}
 
 	[Fact]

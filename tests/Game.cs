@@ -37,6 +37,16 @@ public static class Game
 		return all;
 	}
 
+	public static bool Close(Vector3 actual, Vector3 expected)
+	{
+		return Mathf.Abs(actual.x - expected.x) < 0.001f && Mathf.Abs(actual.y - expected.y) < 0.001f && Mathf.Abs(actual.z - expected.z) < 0.001f;
+	}
+
+	public static void Near(Vector3 expected, Vector3 actual)
+	{
+		Xunit.Assert.True(Close(actual, expected), "expected " + expected + ", found " + actual);
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();

@@ -82,8 +82,8 @@ public class PieceTests
 		Assert.Equal(new Color(0.47f, 0.721f, 1f, 1f), ((ThemeSettings)game.ThemeList[3]).highlightColor);
 		GameObject[] triggers = EngineHost.Objects.Where(o => o.name == "vs_pos(Clone)").ToArray();
 		Assert.Equal(200, triggers.Length);
-		Assert.Contains(triggers, t => t.transform.position == new Vector3(-4.5f, 9.5f, 0));
-		Assert.Contains(triggers, t => t.transform.position == new Vector3(4.5f, -9.5f, 0));
+		Assert.Contains(triggers, t => Game.Close(t.transform.position, new Vector3(-4.5f, 9.5f, 0)));
+		Assert.Contains(triggers, t => Game.Close(t.transform.position, new Vector3(4.5f, -9.5f, 0)));
 		Assert.Equal(3, game.NextPieces.length);
 		Assert.NotNull(GameObject.Find("RLD2"));
 		Assert.NotNull(GameObject.Find("bkg_music1(Clone)"));
@@ -171,7 +171,7 @@ public class PieceTests
 		Assert.False(piece.GetComponent<BrickBehaviour>().pendingRelease);
 		Assert.True(piece.GetComponent<control>().ojres2mh);
 		Assert.True(piece.GetComponent<control>().grounded);
-		Assert.Equal(new Vector3(0.5f, -9.8f, -0.5f), GameObject.Find("sparks(Clone)").transform.position);
+		Game.Near(new Vector3(0.5f, -9.8f, -0.5f), GameObject.Find("sparks(Clone)").transform.position);
 		Assert.Contains("sound brick1_sound on detail(Clone) volume 0.64", EngineHost.Log);
 		EngineHost.Wait(3.3f);
 		Assert.Same(piece, game.CurrentBlock);

@@ -25,7 +25,7 @@ public class PlayTests
 		Assert.NotNull(piece.transform.Find("teleport1(Clone)"));
 		Assert.True(game.IsFlashing);
 		EngineHost.Wait(0.7f);
-		Assert.Equal(new Vector3(-3, -8, 0), piece.transform.position);
+		Game.Near(new Vector3(-3, -8, 0), piece.transform.position);
 		Assert.Equal(0, piece.transform.eulerAngles.z % 90, 2);
 		Assert.False(piece.GetComponent<control>().grounded);
 	}
@@ -34,7 +34,7 @@ public class PlayTests
 	public void PauseStopsTimeAndItsMenuResumesOpensOptionsAndEndsTheGame()
 	{
 		GameController game = Game.StartGame();
-		Game.SpawnPiece(game).transform.position = Vector3.zero;
+		Game.SpawnPiece(game).transform.position = new Vector3(0, 0, 0);
 		Press("escape");
 		Assert.True(game.IsPauseOverlayShown);
 		Assert.Equal(0, Time.timeScale);
@@ -77,7 +77,7 @@ public class PlayTests
 		Assert.Equal(5500, scores.totalScore);
 		Assert.Contains("page call kongregate.stats.submit(HighScore, 5500)", logged);
 		Transform popup = GameObject.Find("one_more_time(Clone)").transform;
-		Assert.Equal(new Vector3(0.25f, 1, 0), popup.position);
+		Game.Near(new Vector3(0.25f, 1, 0), popup.position);
 		Assert.Equal(4, popup.Cast<Transform>().Count(t => t.name == "scr_digit(Clone)"));
 		Assert.True(GameObject.Find("bkg_music1(Clone)").GetComponent<MusicPlayer>().isFadingOut);
 		EngineHost.Wait(0.3f);

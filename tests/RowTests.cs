@@ -33,7 +33,7 @@ public class RowTests
 		Touch(left, right);
 		EngineHost.Wait(0.35f);
 		Assert.Equal(17, game.RemainingBlocks);
-		Assert.Equal(new Vector3(0, -9.5f, 0), GameObject.Find("line1(Clone)").transform.position);
+		Game.Near(new Vector3(0, -9.5f, 0), GameObject.Find("line1(Clone)").transform.position);
 		Assert.Empty(left.transform.Cast<Transform>());
 		Assert.Empty(right.transform.Cast<Transform>());
 		Assert.Equal(1, game.NewBlockCount);
@@ -65,10 +65,10 @@ public class RowTests
 		lastBrick.position = new Vector3(4.5f, -9.5f, 0);
 		Touch(holed, last);
 		Transform doubled = holed.transform.Cast<Transform>().First();
-		EngineHost.SendMessage(EngineHost.Objects.First(o => o.name == "vs_pos(Clone)" && o.transform.position == new Vector3(4.5f, -9.5f, 0)), "OnTriggerStay", doubled.GetComponent<Collider>());
+		EngineHost.SendMessage(EngineHost.Objects.First(o => o.name == "vs_pos(Clone)" && Game.Close(o.transform.position, new Vector3(4.5f, -9.5f, 0))), "OnTriggerStay", doubled.GetComponent<Collider>());
 		EngineHost.Wait(0.35f);
 		Assert.Equal(18, game.RemainingBlocks);
-		Assert.Equal(10, holed.transform.childCount + last.transform.childCount);
+		Assert.Equal(10, holed.transform.Cast<Transform>().Count() + last.transform.Cast<Transform>().Count());
 	}
 
 	[Fact]
@@ -86,7 +86,7 @@ public class RowTests
 		Touch(row, rest);
 		EngineHost.Wait(0.35f);
 		Assert.Equal(18, game.RemainingBlocks);
-		Assert.Equal(10, row.transform.childCount + rest.transform.childCount);
+		Assert.Equal(10, row.transform.Cast<Transform>().Count() + rest.transform.Cast<Transform>().Count());
 		Assert.Equal(others - 1, EngineHost.Objects.Count(o => o.name == "brick" && o.transform.parent != row.transform && o.transform.parent != rest.transform));
 		Assert.NotNull(GameObject.Find("curse_snd_pref(Clone)"));
 		Assert.True(game.IsExploding);

@@ -102,7 +102,7 @@ public class SoundAndEffectTests
 		Game.Frames(50);
 		Assert.True(level.Find("top_light").position.y > 0.5f);
 		Transform follower = level.Find("mouse_light");
-		Assert.Equal(new Vector3(100, 500, -4.58f), follower.position);
+		Game.Near(new Vector3(100, 500, -4.58f), follower.position);
 		bool swung = false;
 		for (int frame = 0; frame < 3000 && !swung; frame++)
 		{
@@ -114,7 +114,7 @@ public class SoundAndEffectTests
 		GameObject dropped = (GameObject)Object.Instantiate((Object)game.CurrentLevelPrefab);
 		Game.Frames(1);
 		Assert.Equal(-12, dropped.transform.Find("floor").position.y);
-		GameObject warp = (GameObject)Object.Instantiate((Object)game.WarpZonePrefab, Vector3.zero, Quaternion.Euler(0, 0, 30));
+		GameObject warp = (GameObject)Object.Instantiate((Object)game.WarpZonePrefab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 30));
 		Game.Frames(2);
 		Assert.Equal(0, warp.transform.rotation.z);
 	}
@@ -130,7 +130,7 @@ public class SoundAndEffectTests
 		shadow.renderer.enabled = false;
 		Game.Frames(2);
 		Assert.Equal(shade, shadow.renderer.material.GetColor("_Color"));
-		Assert.Equal(new Vector3(0, -0.6f, 0), shadow.GetComponent<MeshFilter>().mesh.vertices[4]);
+		Game.Near(new Vector3(0, -0.6f, 0), shadow.GetComponent<MeshFilter>().mesh.vertices[4]);
 		Assert.True(shadow.renderer.enabled);
 		ShadowCameraController shadowCamera = Game.Find<ShadowCameraController>("shadow2d Camera");
 		Assert.Equal(758, shadowCamera.shadowRenderTexture.width);

@@ -10,7 +10,7 @@ namespace UnityEngine
 		Material shared;
 		Material instance;
 
-		public Material sharedMaterial
+		internal Material sharedMaterial
 		{
 			get { return shared; }
 			set { shared = value; instance = null; }

@@ -127,10 +127,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, true)
 		{
 		}
@@ -428,8 +424,7 @@ namespace UnityEngine
 			localScl = source.localScl;
 		}
 
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
+		internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
@@ -450,7 +445,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 TransformPoint(Vector3 point)
@@ -474,7 +468,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
-			Quaternion turn = Quaternion.Euler(eulerAngles);
+			Quaternion turn = Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
 			if (relativeTo == Space.Self)
 			{
 				localRot = localRot * turn;
@@ -488,11 +482,6 @@ namespace UnityEngine
 		public void Translate(float x, float y, float z)
 		{
 			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
 		}
 
 		public void Translate(Vector3 translation, Space relativeTo)

@@ -77,7 +77,11 @@ namespace UnityEngine
 
 		public Vector2 mousePosition
 		{
-			get { return GUI.matrix.InverseMultiplyPoint(new Vector3(Input.pointer.x, Input.pointer.y, 0)); }
+			get
+			{
+				Vector3 local = GUI.matrix.InverseMultiplyPoint(new Vector3(Input.pointer.x, Input.pointer.y, 0));
+				return new Vector2(local.x, local.y);
+			}
 		}
 	}
 

@@ -68,7 +68,7 @@ namespace Boo.Lang.Runtime
 			return value;
 		}
 
-		public static bool IsNumber(object value)
+		internal static bool IsNumber(object value)
 		{
 			return value is int || value is float || value is double || value is long || value is short || value is byte || value is uint || value is ulong || value is decimal || value is sbyte || value is ushort;
 		}

@@ -263,16 +263,16 @@ namespace UnityScript.Lang
 
 		public abstract class ValueTypeChange
 		{
-			public abstract bool Propagate();
+			internal abstract bool Propagate();
 		}
 
 		// A value type that was changed in a copy and has to be written back into the member it came from;
 		// the chain stops at the first value that is not a value type, as a reference needs no writing back.
 		public class MemberValueTypeChange : ValueTypeChange
 		{
-			public object Target;
-			public string Member;
-			public object Value;
+			readonly object Target;
+			readonly string Member;
+			readonly object Value;
 
 			public MemberValueTypeChange(object target, string member, object value)
 			{
@@ -281,7 +281,7 @@ namespace UnityScript.Lang
 				Value = value;
 			}
 
-			public override bool Propagate()
+			internal override bool Propagate()
 			{
 				if (!(Value is ValueType))
 				{
