@@ -6,14 +6,6 @@ using UnityScript.Lang;
 [Serializable]
 public class AssetBundleLoader : MonoBehaviour
 {
-	public WWW sharedRequest;
-
-	public string url;
-
-	public AssetBundle assetBundle;
-
-	public GameOptions gameOptions;
-
 	public object detailPrefab;
 
 	public object genericAsset;
@@ -111,16 +103,15 @@ public class AssetBundleLoader : MonoBehaviour
 
 	public virtual void Start()
 	{
-		gameOptions = (GameOptions)GameObject.Find("_options").GetComponent(typeof(GameOptions));
-		url = "http://chat.kongregate.com/gamez/0010/4957/live/fixfree_shared.unity3d";
 		StartCoroutine_Auto(LoadSharedBundle());
 	}
 
 	public virtual IEnumerator LoadSharedBundle()
 	{
-		sharedRequest = new WWW(url);
+		GameOptions gameOptions = (GameOptions)GameObject.Find("_options").GetComponent(typeof(GameOptions));
+		WWW sharedRequest = new WWW("http://chat.kongregate.com/gamez/0010/4957/live/fixfree_shared.unity3d");
 		yield return sharedRequest;
-		assetBundle = sharedRequest.assetBundle;
+		AssetBundle assetBundle = sharedRequest.assetBundle;
 		if (null != assetBundle)
 		{
 			detailPrefab = assetBundle.Load("detail");

@@ -7,9 +7,8 @@ public class control : MonoBehaviour {
 	public bool ojres2mh = false;
 	public bool grounded = false;
 	public bool armed = false;
-	public float keyRepeatTimer = 0F;
-	public bool keyCooldown = false;
-	public float pushSpeed = 12F;
+	private float keyRepeatTimer = 0F;
+	private bool keyCooldown = false;
 
 	public virtual void Update () {
 		keyRepeatTimer -= Time.deltaTime;
@@ -34,7 +33,7 @@ public class control : MonoBehaviour {
 			}
 			if (Input.GetKey("down") && rigidbody) {
 				Vector3 velocity = rigidbody.velocity;
-				velocity.y = -pushSpeed;
+				velocity.y = -12F;
 				rigidbody.velocity = velocity;
 			}
 		}

@@ -68,17 +68,23 @@ public class MenuTests
 		Assert.NotNull(GameObject.Find("screen_fade(Clone)"));
 	}
 
-	[Fact]
-	public void OptionsWindowChangesEverySettingAndCloses()
+	// The options window, opened from the main menu behind the lock.
+	static MenuController OpenOptions()
 	{
 		Game.Boot();
 		Game.MenuBehindTheLock();
 		Game.Frames(10);
 		Press("down");
 		Press("return");
-		MenuController window = Game.Find<MenuController>("optionsMenu_pref(Clone)");
-		GameOptions options = window.Options;
 		EngineHost.Wait(0.3f);
+		return Game.Find<MenuController>("optionsMenu_pref(Clone)");
+	}
+
+	[Fact]
+	public void OptionsWindowChangesEverySettingAndCloses()
+	{
+		MenuController window = OpenOptions();
+		GameOptions options = window.Options;
 		Press("right");
 		Assert.Equal(6, options.antiAliasing);
 		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
@@ -108,14 +114,8 @@ public class MenuTests
 	[Fact]
 	public void VolumeStepsWrapAtBothEndsAndAStepUnmutesFirst()
 	{
-		Game.Boot();
-		Game.MenuBehindTheLock();
-		Game.Frames(10);
-		Press("down");
-		Press("return");
-		MenuController window = Game.Find<MenuController>("optionsMenu_pref(Clone)");
+		MenuController window = OpenOptions();
 		GameOptions options = window.Options;
-		EngineHost.Wait(0.3f);
 		Press("down");
 		Press("down");
 		Press("down");
@@ -143,7 +143,7 @@ public class MenuTests
 	{
 		Game.Boot();
 		AssetBundleLoader shared = Game.Find<AssetBundleLoader>("RLD_SH");
-		Assert.True(shared.gameOptions.bundleLoaded);
+		Assert.True(Game.Find<GameOptions>("_options").bundleLoaded);
 		Assert.Equal("detail", ((GameObject)shared.detailPrefab).name);
 		Assert.NotNull(((GameObject)shared.genericAsset).GetComponent<FallingPiece>());
 		Assert.Equal("z_shadow_pref", ((GameObject)shared.aangio).name);
