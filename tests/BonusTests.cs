@@ -97,7 +97,7 @@ public class BonusTests
 		Assert.NotNull(GameObject.Find("antimatter_snd_pref(Clone)"));
 		EngineHost.Wait(0.6f);
 		Assert.False(touch.collider.gameObject);
-		Assert.Equal(1, resting.transform.Cast<Transform>().Count());
+		Assert.Single(resting.transform.Cast<Transform>());
 	}
 
 	[Fact]

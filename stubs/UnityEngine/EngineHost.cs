@@ -162,11 +162,11 @@ namespace UnityEngine
 					Send(due.target, due.method);
 				}
 			}
-			foreach (MonoBehaviour behaviour in Behaviours().Where(on => on.camera))
+			foreach (MonoBehaviour behaviour in Behaviours().Where(on => on.started && on.camera))
 			{
 				Send(behaviour, "OnPostRender");
 			}
-			foreach (MonoBehaviour behaviour in Behaviours())
+			foreach (MonoBehaviour behaviour in Behaviours().Where(on => on.started))
 			{
 				GUI.matrix = Matrix4x4.identity;
 				Send(behaviour, "OnGUI");
