@@ -25,6 +25,13 @@ public static class Game
 		}
 	}
 
+	// A key pressed in one frame and let go in the next.
+	public static void Press(string key)
+	{
+		EngineHost.Frame(false, key);
+		EngineHost.Frame(false);
+	}
+
 	// Runs frames and gives back all that the game logged in them.
 	public static System.Collections.Generic.List<string> Logged(int count, params string[] keys)
 	{

@@ -4,12 +4,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static void Press(string key)
-	{
-		EngineHost.Frame(false, key);
-		EngineHost.Frame(false);
-	}
-
 	[Fact]
 	public void MainMenuMovesSelectionOpensOptionsAndCreditsAndStartsTheGame()
 	{
@@ -20,26 +14,26 @@ public class MenuTests
 		Assert.Equal(1, menu.SelectedIndex);
 		Assert.Contains("sound menu_btn on menu volume 0.8", EngineHost.Log);
 		EngineHost.Frame(false);
-		Press("down");
+		Game.Press("down");
 		Assert.Equal(2, menu.SelectedIndex);
-		Press("return");
+		Game.Press("return");
 		Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith("Dmitri [Anvil] Korolev "));
 		EngineHost.Wait(0.3f);
-		Press("x");
+		Game.Press("x");
 		Assert.False(menu.IsCreditsShown);
 		EngineHost.Wait(0.3f);
-		Press("up");
-		Press("return");
+		Game.Press("up");
+		Game.Press("return");
 		Assert.NotNull(GameObject.Find("optionsMenu_pref(Clone)"));
 		Assert.True(menu.Options.debugMode);
 		EngineHost.Wait(0.3f);
-		Press("escape");
+		Game.Press("escape");
 		Assert.Null(GameObject.Find("optionsMenu_pref(Clone)"));
 		Game.Frames(15);
 		Assert.True(menu.IsMenuActive);
-		Press("up");
+		Game.Press("up");
 		Assert.Equal(0, menu.SelectedIndex);
-		Press("return");
+		Game.Press("return");
 		Assert.NotNull(GameObject.Find("screen_fade(Clone)"));
 		EngineHost.Wait(1.2f);
 		Assert.NotNull(GameObject.Find("_main").GetComponent<GameController>());
@@ -74,8 +68,8 @@ public class MenuTests
 		Game.Boot();
 		Game.MenuBehindTheLock();
 		Game.Frames(10);
-		Press("down");
-		Press("return");
+		Game.Press("down");
+		Game.Press("return");
 		EngineHost.Wait(0.3f);
 		return Game.Find<MenuController>("optionsMenu_pref(Clone)");
 	}
@@ -85,28 +79,28 @@ public class MenuTests
 	{
 		MenuController window = OpenOptions();
 		GameOptions options = window.Options;
-		Press("right");
+		Game.Press("right");
 		Assert.Equal(6, options.antiAliasing);
 		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
-		Press("right");
+		Game.Press("right");
 		Assert.Equal(0, options.antiAliasing);
 		Assert.Equal(QualityLevel.Fast, QualitySettings.currentLevel);
-		Press("down");
-		Press("return");
+		Game.Press("down");
+		Game.Press("return");
 		Assert.False(options.autoSave);
-		Press("down");
-		Press("left");
+		Game.Press("down");
+		Game.Press("left");
 		Assert.Equal(70, options.volumeScale);
-		Press("down");
-		Press("right");
+		Game.Press("down");
+		Game.Press("right");
 		Assert.Equal(90, options.maxSize);
-		Press("down");
-		Press("return");
+		Game.Press("down");
+		Game.Press("return");
 		Assert.False(options.showHud);
 		Assert.False(Camera.main.GetComponent<GlowEffect>().enabled);
 		Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith(" 70%"));
-		Press("down");
-		Press("return");
+		Game.Press("down");
+		Game.Press("return");
 		Assert.False(window);
 		Assert.False(options.debugMode);
 	}
@@ -116,25 +110,25 @@ public class MenuTests
 	{
 		MenuController window = OpenOptions();
 		GameOptions options = window.Options;
-		Press("down");
-		Press("down");
-		Press("down");
+		Game.Press("down");
+		Game.Press("down");
+		Game.Press("down");
 		options.maxSize = 100;
-		Press("right");
+		Game.Press("right");
 		Assert.Equal(0, options.maxSize);
-		Press("left");
+		Game.Press("left");
 		Assert.Equal(100, options.maxSize);
 		options.muted = true;
 		options.musicMuted = true;
-		Press("left");
+		Game.Press("left");
 		Assert.False(options.muted);
 		Assert.False(options.musicMuted);
 		Assert.Equal(100, options.maxSize);
-		Press("up");
+		Game.Press("up");
 		options.volumeScale = 0;
-		Press("left");
+		Game.Press("left");
 		Assert.Equal(100, options.volumeScale);
-		Press("right");
+		Game.Press("right");
 		Assert.Equal(0, options.volumeScale);
 	}
 

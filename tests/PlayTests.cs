@@ -6,12 +6,6 @@ using Xunit;
 
 public class PlayTests
 {
-	static void Press(string key)
-	{
-		EngineHost.Frame(false, key);
-		EngineHost.Frame(false);
-	}
-
 	[Fact]
 	public void APieceRestingTiltedForFiveSecondsTeleportsToTheFirstFreePlace()
 	{
@@ -35,20 +29,20 @@ public class PlayTests
 	{
 		GameController game = Game.StartGame();
 		Game.SpawnPiece(game).transform.position = new Vector3(0, 0, 0);
-		Press("escape");
+		Game.Press("escape");
 		Assert.True(game.IsPauseOverlayShown);
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Camera.main.GetComponent<BlurEffect>().enabled);
 		Assert.Contains(EngineHost.Drawn, drawn => drawn.Contains("resume game"));
-		Press("return");
+		Game.Press("return");
 		Assert.False(game.IsPauseOverlayShown);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(GameObject.Find("pause_menu(Clone)"));
 		EngineHost.Wait(0.3f);
-		Press("p");
-		Press("down");
-		Press("down");
-		Press("return");
+		Game.Press("p");
+		Game.Press("down");
+		Game.Press("down");
+		Game.Press("return");
 		MenuController options = Game.Find<MenuController>("optionsMenu_pref(Clone)");
 		Assert.True(options.IsCompact);
 		Assert.True(game.Options.debugMode);
@@ -81,7 +75,7 @@ public class PlayTests
 		Assert.Equal(4, popup.Cast<Transform>().Count(t => t.name == "scr_digit(Clone)"));
 		Assert.True(GameObject.Find("bkg_music1(Clone)").GetComponent<MusicPlayer>().isFadingOut);
 		EngineHost.Wait(0.3f);
-		Press("space");
+		Game.Press("space");
 		Assert.NotNull(GameObject.Find("menu"));
 	}
 
@@ -123,13 +117,13 @@ public class PlayTests
 			Assert.Contains(EngineHost.Drawn, drawn => drawn.Contains("You Scored  200"));
 			EngineHost.Type("zed");
 			EngineHost.Frame(false);
-			Press("return");
+			Game.Press("return");
 			Assert.Equal(new[] { "ann,300", "playerzed,200", "bob,100" }, File.ReadAllLines(Path.Combine(folder, "high_scores.dat")));
 			Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith("HIGH SCORES"));
 			Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith("playerzed"));
 			Assert.Null(GameObject.Find("_scores"));
 			EngineHost.Wait(0.3f);
-			Press("space");
+			Game.Press("space");
 			Assert.NotNull(GameObject.Find("menu"));
 		}
 		finally
@@ -147,12 +141,12 @@ public class PlayTests
 		{
 			File.WriteAllLines(Path.Combine(folder, "high_scores.dat"), Enumerable.Range(1, 20).Select(i => "p" + i + "," + i * 100));
 			HighScores(folder, 50);
-			Press("return");
+			Game.Press("return");
 			string[] table = File.ReadAllLines(Path.Combine(folder, "high_scores.dat"));
 			Assert.Equal(20, table.Length);
 			Assert.DoesNotContain("player,50", table);
 			HighScores(folder, 5000);
-			Press("return");
+			Game.Press("return");
 			table = File.ReadAllLines(Path.Combine(folder, "high_scores.dat"));
 			Assert.Equal(20, table.Length);
 			Assert.Equal("player,5000", table[0]);

@@ -220,29 +220,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			string[] path = name.Trim('/').Split('/');
-			foreach (GameObject candidate in EngineHost.liveObjects)
-			{
-				if (candidate && candidate.name == path[0] && candidate.transform.parent == null)
-				{
-					Transform found = path.Length == 1 ? candidate.transform : candidate.transform.Find(string.Join("/", path.Skip(1)));
-					if (found)
-					{
-						return found.gameObject;
-					}
-				}
-			}
-			if (path.Length == 1)
-			{
-				foreach (GameObject candidate in EngineHost.liveObjects)
-				{
-					if (candidate && candidate.name == name)
-					{
-						return candidate;
-					}
-				}
-			}
-			return null;
+			return EngineHost.liveObjects.FirstOrDefault(candidate => candidate && candidate.name == name);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -49,13 +49,6 @@ namespace Boo.Lang.Runtime
 			{
 				return Convert.ChangeType(value, type);
 			}
-			foreach (MethodInfo method in value.GetType().GetMethods(BindingFlags.Public | BindingFlags.Static))
-			{
-				if ((method.Name == "op_Implicit" || method.Name == "op_Explicit") && method.ReturnType == type)
-				{
-					return method.Invoke(null, new object[] { value });
-				}
-			}
 			throw new InvalidCastException("Cannot cast " + value.GetType() + " to " + type);
 		}
 
@@ -87,18 +80,6 @@ namespace Boo.Lang.Runtime
 				}
 				return (int)Arithmetic(operatorName, Convert.ToDouble(lhs), Convert.ToDouble(rhs));
 			}
-			if (operatorName == "op_Addition" && (lhs is string || rhs is string))
-			{
-				return string.Concat(lhs, rhs);
-			}
-			foreach (object operand in new object[] { lhs, rhs })
-			{
-				MethodInfo method = operand?.GetType().GetMethod(operatorName, BindingFlags.Public | BindingFlags.Static, null, new Type[] { lhs.GetType(), rhs.GetType() }, null);
-				if (method != null)
-				{
-					return method.Invoke(null, new object[] { lhs, rhs });
-				}
-			}
 			throw new InvalidOperationException(operatorName + " is not defined for " + lhs + " and " + rhs);
 		}
 
@@ -108,8 +89,6 @@ namespace Boo.Lang.Runtime
 			{
 				case "op_Addition": return lhs + rhs;
 				case "op_Subtraction": return lhs - rhs;
-				case "op_Multiply": return lhs * rhs;
-				case "op_Division": return lhs / rhs;
 			}
 			throw new InvalidOperationException(operatorName);
 		}
