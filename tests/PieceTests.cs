@@ -104,7 +104,7 @@ public class PieceTests
 		Transform[] parts = piece.transform.Cast<Transform>().ToArray();
 		Assert.Equal(4, parts.Count(t => t.name == "brick"));
 		Assert.Same(level.cubeMaterial, parts.Single(t => t.name == "model").renderer.material);
-		Assert.Single(parts, t => t.name == "light");
+		Assert.Contains(parts, t => t.name == "light" && t.light.intensity == 0.23f);
 		Assert.Single(parts, t => t.name == "cube_shadow_pref(Clone)");
 		Assert.Equal(4, piece.GetComponent<BrickBehaviour>().shapeIndex);
 		Transform queue = GameObject.Find("show_queue(Clone)").transform;

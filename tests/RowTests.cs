@@ -116,6 +116,10 @@ public class RowTests
 		Assert.Equal(new[] { 8, 9 }, detached.Select(part => part.GetComponent<BrickBehaviour>().shapeIndex).OrderBy(n => n));
 		Assert.All(detached, part => Assert.Single(part.transform.Cast<Transform>(), t => t.name == "model"));
 		Assert.False(piece);
+		Light[] lights = detached.Select(part => part.transform.Find("light").light).ToArray();
+		Assert.All(lights, light => Assert.InRange(light.intensity, 0.1f, 0.99f));
+		EngineHost.Wait(1);
+		Assert.All(lights, light => Assert.False(light));
 	}
 
 	[Fact]

@@ -75,13 +75,6 @@ public class SoundAndEffectTests
 		Assert.True(fade.renderer.material.GetColor("_TintColor").a < 1);
 		EngineHost.Wait(2);
 		Assert.False(fade);
-		GameObject glow = new GameObject("light");
-		glow.AddComponent<Light>().intensity = 0.23f;
-		glow.AddComponent("TimedLightFade");
-		EngineHost.Wait(0.1f);
-		Assert.True(glow.light.intensity < 0.2f);
-		EngineHost.Wait(0.6f);
-		Assert.False(glow);
 		GameObject sparks = (GameObject)Object.Instantiate((Object)game.Prefabs.sparksPrefab);
 		GameObject bright = (GameObject)Object.Instantiate((Object)game.PlutoniumBrightPrefab);
 		EngineHost.Wait(5.1f);
@@ -103,13 +96,20 @@ public class SoundAndEffectTests
 		Assert.True(level.Find("top_light").position.y > 0.5f);
 		Transform follower = level.Find("mouse_light");
 		Game.Near(new Vector3(100, 500, -4.58f), follower.position);
+		Light[] lights = level.Cast<Transform>().Where(t => t.light).Select(t => t.light).ToArray();
+		float[] bright = lights.Select(light => light.intensity).ToArray();
 		bool swung = false;
-		for (int frame = 0; frame < 3000 && !swung; frame++)
+		bool dimmed = false;
+		for (int frame = 0; frame < 3000 && !(swung && dimmed); frame++)
 		{
 			EngineHost.Frame(false);
-			swung = lantern.eulerAngles.y > 1;
+			swung |= lantern.eulerAngles.y > 1;
+			dimmed |= lights.Where((light, i) => light.intensity < bright[i]).Any();
 		}
 		Assert.True(swung);
+		Assert.True(dimmed);
+		EngineHost.Wait(1.5f);
+		Assert.Equal(bright, lights.Select(light => light.intensity));
 		game.LevelIndex = 5;
 		GameObject dropped = (GameObject)Object.Instantiate((Object)game.CurrentLevelPrefab);
 		Game.Frames(1);

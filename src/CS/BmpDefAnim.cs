@@ -113,8 +113,8 @@ public class BrickModelController : UnityEngine.MonoBehaviour
             {
                 this.SpawnBrickModels();
                 this.CopyBrickColor();
+                childIndex++;
             }
-            childIndex++;
         }
         foreach (UnityEngine.Transform child in this.transform)
         {

@@ -62,6 +62,19 @@ public class LanternFlicker : UnityEngine.MonoBehaviour
 		{
 			this.pulseTimerRunning = true;
 			this.pulseTimer = UnityEngine.Random.Range(this.minPulseDelay,this.maxPulseDelay);
+			int sequence = UnityEngine.Random.Range(0,3);
+			if(sequence == 0)
+			{
+				this.StartCoroutine(this.LongFlickerSequence());
+			}
+			else if(sequence == 1)
+			{
+				this.StartCoroutine(this.QuickFlickerSequence());
+			}
+			else
+			{
+				this.StartCoroutine(this.SinglePulseSequence());
+			}
 		}
 		if(!this.swingTimerRunning)
 		{
