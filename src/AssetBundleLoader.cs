@@ -162,8 +162,8 @@ public class AssetBundleLoader : MonoBehaviour
 				frameLightmaps.Push(assetBundle.Load("digit" + i + "_lightmap"));
 				frameMasks.Push(assetBundle.Load("digit" + i + "_mask"));
 			}
+			gameOptions.bundleLoaded = true;
 		}
-		gameOptions.bundleLoaded = true;
 	}
 
 	public virtual void Main()

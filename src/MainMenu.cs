@@ -227,7 +227,7 @@ public class MainMenu : MonoBehaviour {
 							SelectedIndex = checked(SelectedIndex+1);
 					MouseAtRest = true;
 
-					if ((SelectedIndex>=0 && SelectedIndex<=3)) {
+					if ((SelectedIndex>=0 && SelectedIndex<=2)) {
 							audio.volume = Options.scaledVolume; 
 							audio.PlayOneShot(ButtonSound); 
 							audio.mute = Options.muted;	

@@ -106,14 +106,24 @@ public class BonusTests
 		GameController game = Game.StartGame();
 		GameObject first = SpawnWith(game, "plutoniumQueued");
 		GameObject second = SpawnWith(game, "plutoniumQueued");
-		Collision knock = Hit(second, 2);
-		for (int i = 0; i < 4; i++)
+		GameObject[] pieces = { first, second };
+		for (int p = 0; p < 2; p++)
 		{
-			EngineHost.SendMessage(first, "OnCollisionStay", knock);
-			EngineHost.Wait(2.05f);
-			if (i == 0)
+			Collision knock = Hit(pieces[1 - p], 2);
+			for (int i = 0; i < 4; i++)
 			{
-				Assert.Equal(0, game.PlutoniumCount);
+				EngineHost.SendMessage(pieces[p], "OnCollisionStay", knock);
+				EngineHost.Wait(2.05f);
+				if (i == 0 && p == 0)
+				{
+					Assert.Equal(0, game.PlutoniumCount);
+				}
+			}
+			if (p == 0)
+			{
+				// A piece's combo of four knocks counts once, however long the combo lasts.
+				Assert.Equal(1, game.PlutoniumCount);
+				Assert.True(first);
 			}
 		}
 		EngineHost.Wait(1.1f);

@@ -173,7 +173,10 @@ public class PieceTests
 		Assert.True(piece.GetComponent<control>().grounded);
 		Game.Near(new Vector3(0.5f, -9.8f, -0.5f), GameObject.Find("sparks(Clone)").transform.position);
 		Assert.Contains("sound brick1_sound on detail(Clone) volume 0.64", EngineHost.Log);
+		piece.rigidbody.velocity = new Vector3(-1, -1, 0);
 		EngineHost.Wait(3.3f);
+		// A piece still sliding down and to the left is kept awake.
+		Assert.InRange(piece.GetComponent<BrickBehaviour>().sleepTimer, 2, 2.5f);
 		Assert.Same(piece, game.CurrentBlock);
 		EngineHost.Wait(0.4f);
 		Assert.NotSame(piece, game.CurrentBlock);

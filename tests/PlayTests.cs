@@ -125,6 +125,11 @@ public class PlayTests
 			EngineHost.Wait(0.3f);
 			Game.Press("space");
 			Assert.NotNull(GameObject.Find("menu"));
+			// Where no table was saved yet, the first save makes it.
+			string empty = Directory.CreateTempSubdirectory().FullName;
+			HighScores(empty, 700);
+			Game.Press("return");
+			Assert.Equal(new[] { "player,700" }, File.ReadAllLines(Path.Combine(empty, "high_scores.dat")));
 		}
 		finally
 		{

@@ -147,8 +147,8 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
             if (((UnityEngine.Object)child).name == "brick") {
                 group.Push((object)child);
                 UnityScript.Lang.UnityRuntimeServices.Update(childIterator, (object)child);
+                groups.Push((object)group);
             }
-            groups.Push((object)group);
         }
         UnityScript.Lang.Array remaining = new UnityScript.Lang.Array();
         System.Collections.IEnumerator brickIterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.transform);
@@ -180,8 +180,6 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
                     UnityScript.Lang.UnityRuntimeServices.Update(groupIterator, current);
                     while (memberIterator.MoveNext()) {
                         object member = memberIterator.Current;
-                        bool matched = false;
-                        int matchIndex = 0;
                         int remainingCount = remaining.length;
                         for (int j = 0; j < remainingCount; j = (int)(j + 1)) {
                             bool adjacent = false;
@@ -202,11 +200,11 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
                                     remaining[(int)j]
                                 }, typeof(UnityEngine.MonoBehaviour));
                                 UnityScript.Lang.UnityRuntimeServices.Update(groupIterator, current);
-                                matchIndex = (int)j;
-                                matched = true;
+                                remaining.RemoveAt((int)j);
+                                j = (int)(j - 1);
+                                remainingCount = (int)(remainingCount - 1);
                             }
                         }
-                        if (matched) remaining.RemoveAt((int)matchIndex);
                     }
                 }
             }
@@ -386,7 +384,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         }
     }
     public virtual void FixedUpdate() {
-        if ((bool)this.rigidbody && this.gameController.TrackPositions && ((this.rigidbody.velocity.x > 0.4f) || (this.rigidbody.velocity.y > 0.4f) || (this.rigidbody.velocity.z > 0.4f) || this.rigidbody.angularVelocity.magnitude > 5f)) {
+        if ((bool)this.rigidbody && this.gameController.TrackPositions && ((UnityEngine.Mathf.Abs(this.rigidbody.velocity.x) > 0.4f) || (UnityEngine.Mathf.Abs(this.rigidbody.velocity.y) > 0.4f) || (UnityEngine.Mathf.Abs(this.rigidbody.velocity.z) > 0.4f) || this.rigidbody.angularVelocity.magnitude > 5f)) {
             this.sleepTimer = 2.5f;
         }
         if (this.needsPhysics) {

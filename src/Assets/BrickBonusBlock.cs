@@ -155,9 +155,10 @@ public class BrickBonusBlock : MonoBehaviour
 		{
 			cooldownActive = false;
 		}
-		if (comboCount >= 4)
+		if (comboCount == 4)
 		{
 			gameController.PlutoniumCount += 1;
+			comboCount += 1;
 		}
 		if (!comboActive)
 		{

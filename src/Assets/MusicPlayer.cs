@@ -92,6 +92,7 @@ public class MusicPlayer : UnityEngine.MonoBehaviour
 		{
 			this.fadeRequested = false;
 			this.isFadingOut = true;
+			((UnityEngine.MonoBehaviour)this).StopAllCoroutines();
 			((UnityEngine.MonoBehaviour)this).StartCoroutine(this.FadeOutRoutine());
 		}
 		((UnityEngine.Component)this).audio.mute = this.audioOptions.musicMuted;

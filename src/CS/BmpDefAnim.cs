@@ -254,6 +254,7 @@ public class BrickModelController : UnityEngine.MonoBehaviour
                 }
                 if (!fits)
                 {
+                    modelTransform.tag = "Untagged";
                     UnityEngine.Object.Destroy(modelTransform.gameObject);
                     UnityEngine.Object.Destroy(shadowTransform.gameObject);
                     UnityEngine.Object.Destroy(planeTransform.gameObject);

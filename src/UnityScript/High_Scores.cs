@@ -147,17 +147,15 @@ public class ScoreScreen : MonoBehaviour
 		highScores.Push(entry);
 		highScores.Sort();
 		highScores.Reverse();
-		highScores.length = 20;
-		if (File.Exists("high_scores.dat"))
+		highScores.length = Math.Min(highScores.length, 20);
+		using (StreamWriter streamWriter = new StreamWriter("high_scores.dat"))
 		{
-			StreamWriter streamWriter = new StreamWriter("high_scores.dat");
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(highScores);
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
 				streamWriter.WriteLine(((UnityRuntimeServices.GetProperty(current, "PlayerName") as string) + ",") + ((UnityRuntimeServices.GetProperty(current, "Score") as int?).ToString() as string));
 			}
-			streamWriter.Close();
 		}
 		UnityEngine.Object.Destroy(scoresObject);
 		LoadHighScores();
@@ -168,6 +166,10 @@ public class ScoreScreen : MonoBehaviour
 	public virtual void LoadHighScores()
 	{
 		((CollectionBase)highScores).Clear();
+		if (!File.Exists("high_scores.dat"))
+		{
+			return;
+		}
 		StreamReader streamReader = new StreamReader("high_scores.dat");
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(streamReader);
 		while (enumerator.MoveNext())

@@ -281,6 +281,11 @@ namespace UnityEngine
 			return running.handle;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			coroutines.RemoveAll(running => running.owner == owner);
+		}
+
 		static void Step(RunningCoroutine running)
 		{
 			bool more;

@@ -505,5 +505,10 @@ namespace UnityEngine
 		{
 			return StartCoroutine(routine);
 		}
+
+		public void StopAllCoroutines()
+		{
+			EngineHost.StopCoroutines(this);
+		}
 	}
 }

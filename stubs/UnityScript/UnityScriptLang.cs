@@ -36,7 +36,7 @@ namespace UnityScript.Lang
 			}
 		}
 
-		// Setting the length keeps the first items, as a cap.
+		// Setting the length cuts the array to it or pads it with null, as in UnityScript.
 		public int length
 		{
 			get { return InnerList.Count; }
@@ -45,6 +45,10 @@ namespace UnityScript.Lang
 				while (InnerList.Count > value)
 				{
 					InnerList.RemoveAt(InnerList.Count - 1);
+				}
+				while (InnerList.Count < value)
+				{
+					InnerList.Add(null);
 				}
 			}
 		}

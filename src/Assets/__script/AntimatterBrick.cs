@@ -185,7 +185,7 @@ Quaternion rotation = Quaternion.identity;
 	 splashPosition.z = splashTransform.position.z + Mathf.Round(UnityEngine.Random.Range(0, 2));
 	 splashTransform.position = splashPosition;
 	 Quaternion splashRotation = splashTransform.rotation;
-	splashRotation.z = splashTransform.position.z + Mathf.Round(UnityEngine.Random.Range(0, 500));
+	splashRotation = Quaternion.Euler(0, 0, splashTransform.position.z + Mathf.Round(UnityEngine.Random.Range(0, 500)));
 	 splashTransform.rotation = splashRotation;
 	
 	Destroy(collision.collider.gameObject, 0.5f);

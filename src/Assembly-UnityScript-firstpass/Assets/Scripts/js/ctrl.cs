@@ -904,7 +904,10 @@ public class GameController : MonoBehaviour
         while (progress < 1f && timeRestored)
         {
             progress += Time.deltaTime * speed;
-            Time.timeScale = Mathf.Lerp(0.5f, 1f, progress);
+            if (Time.timeScale > 0)
+            {
+                Time.timeScale = Mathf.Lerp(0.5f, 1f, progress);
+            }
             yield return null;
         }
     }
