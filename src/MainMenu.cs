@@ -429,7 +429,7 @@ public class MainMenu : MonoBehaviour {
 					IsCreditsShown = true;
 				}
 				
-				if ((r.Contains(UnityEngine.Event.current.mousePosition) || x.Contains(UnityEngine.Event.current.mousePosition) || y.Contains(UnityEngine.Event.current.mousePosition) || z.Contains(UnityEngine.Event.current.mousePosition))) {		
+				if ((r.Contains(UnityEngine.Event.current.mousePosition) || x.Contains(UnityEngine.Event.current.mousePosition) || y.Contains(UnityEngine.Event.current.mousePosition))) {		
 				
 					IsHoveringButton = true;
 					if ((r.Contains(UnityEngine.Event.current.mousePosition) && !(MouseAtRest))) {				

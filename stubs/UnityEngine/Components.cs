@@ -204,6 +204,11 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 		}
+
+		// No graphics memory is held here, so there is nothing to free.
+		public void Release()
+		{
+		}
 	}
 
 	public class Shader : Object

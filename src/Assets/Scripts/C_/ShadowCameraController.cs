@@ -39,4 +39,8 @@ public class ShadowCameraController : MonoBehaviour
     {
         camera.rect = new Rect(0.999f, 0.999f, 0.001f, 0.001f);
     }
+    public void OnDestroy()
+    {
+        shadowRenderTexture.Release();
+    }
 }
