@@ -52,9 +52,9 @@ public class AssetBundleLoader : MonoBehaviour
 
 	public object cubeShadowPrefab;
 
-	public object aangio;
+	public object zShadowPrefab;
 
-	public object njain8;
+	public object tShadowPrefab;
 
 	public object i1ShadowPrefab;
 
@@ -137,8 +137,8 @@ public class AssetBundleLoader : MonoBehaviour
 			i4ShadowPrefab = assetBundle.Load("i4_shadow_pref");
 			l4ShadowPrefab = assetBundle.Load("L4_shadow_pref");
 			cubeShadowPrefab = assetBundle.Load("cube_shadow_pref");
-			aangio = assetBundle.Load("z_shadow_pref");
-			njain8 = assetBundle.Load("T_shadow_pref");
+			zShadowPrefab = assetBundle.Load("z_shadow_pref");
+			tShadowPrefab = assetBundle.Load("T_shadow_pref");
 			i1ShadowPrefab = assetBundle.Load("i1_shadow_pref");
 			i2ShadowPrefab = assetBundle.Load("i2_shadow_pref");
 			i3ShadowPrefab = assetBundle.Load("i3_shadow_pref");

@@ -25,7 +25,7 @@ public class FallingPiece : MonoBehaviour {
 			ReachedBottom = true;		
 		if ((IsLocked!=0)) {			
 			if (RuntimeServices.ToBool(((control)(((Component)(transform.parent)).GetComponent(typeof(control)))))) {
-				RuntimeServices.SetProperty(((Component)(transform.parent)).GetComponent(typeof(control)), "obiqzeg", ((object)(false)));
+				RuntimeServices.SetProperty(((Component)(transform.parent)).GetComponent(typeof(control)), "steered", ((object)(false)));
 			}			
 			if ((RuntimeServices.ToBool(((Component)(transform.parent)).GetComponent("GoldBonusBlock")) && !(bonusCounted))) {
 				bonusCounted = true;

@@ -73,7 +73,7 @@ public class LevelBuilder : MonoBehaviour
         this.LoadPrefabs(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "minSize"))));
         this.LoadMaterials(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "minSize"))), ((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "maxSize"))));
         this.BuildLevel(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gameController.NextPieces.Shift())));
-        this.pieceControl.obiqzeg = true;
+        this.pieceControl.steered = true;
         this.SyncBrickColors();
         ((global::UnityEngine.Component)this).tag = "just_dropped";
     }
@@ -391,7 +391,7 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 5)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.aangio, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.zShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)0.5f, (float)0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.forward * (float)90}, typeof(global::UnityEngine.MonoBehaviour));
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
             int mirrorScale = (int)-1;
@@ -411,7 +411,7 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 6)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.aangio, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)1.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.zShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)1.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.forward * (float)90}, typeof(global::UnityEngine.MonoBehaviour));
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
             float depth = (float)-0.5f;
@@ -426,7 +426,7 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 7)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.njain8, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.tShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
             float depth = (float)-0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");

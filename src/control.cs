@@ -3,8 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public class control : MonoBehaviour {
 
-	public bool obiqzeg = false;
-	public bool ojres2mh = false;
+	public bool steered = false;
+	public bool landed = false;
 	public bool grounded = false;
 	public bool armed = false;
 	private float keyRepeatTimer = 0F;
@@ -15,7 +15,7 @@ public class control : MonoBehaviour {
 		if (!(keyRepeatTimer > 0F))
 			keyCooldown = false;
 
-		if (obiqzeg && !ojres2mh) {
+		if (steered && !landed) {
 			if (Input.GetKey("left") && !keyCooldown) {
 				keyCooldown = true;
 				keyRepeatTimer = 0.15F;

@@ -140,7 +140,7 @@ public class MenuTests
 		Assert.True(Game.Find<GameOptions>("_options").bundleLoaded);
 		Assert.Equal("detail", ((GameObject)shared.detailPrefab).name);
 		Assert.NotNull(((GameObject)shared.genericAsset).GetComponent<FallingPiece>());
-		Assert.Equal("z_shadow_pref", ((GameObject)shared.aangio).name);
+		Assert.Equal("z_shadow_pref", ((GameObject)shared.zShadowPrefab).name);
 		Assert.Equal(10, shared.frameDiffuse.length);
 		Assert.Equal("digit7_mask", ((Texture2D)shared.frameMasks[7]).name);
 		MainMenu menu = Game.Find<MainMenu>("menu");

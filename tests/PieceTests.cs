@@ -89,7 +89,7 @@ public class PieceTests
 		Assert.NotNull(GameObject.Find("bkg_music1(Clone)"));
 		Game.Frames(2);
 		Assert.Equal("detail(Clone)", game.CurrentBlock.name);
-		Assert.True(game.CurrentBlock.GetComponent<control>().obiqzeg);
+		Assert.True(game.CurrentBlock.GetComponent<control>().steered);
 		Assert.Equal(3, game.NextPieces.length);
 		Assert.Equal("just_dropped", game.CurrentBlock.tag);
 	}
@@ -114,7 +114,7 @@ public class PieceTests
 		GameObject bonus = Game.SpawnPiece(game);
 		Assert.NotNull(bonus.GetComponent<GoldBonusBlock>());
 		Assert.NotNull(bonus.GetComponent<PlaneSpawner>());
-		Assert.False(piece.GetComponent<control>().obiqzeg);
+		Assert.False(piece.GetComponent<control>().steered);
 		Assert.Contains(bonus.transform.Cast<Transform>(), t => t.name == "zaura_pref(Clone)");
 	}
 
@@ -144,12 +144,12 @@ public class PieceTests
 		GameController game = Game.StartGame();
 		GameObject piece = Game.SpawnPiece(game);
 		control steering = piece.GetComponent<control>();
-		steering.ojres2mh = true;
+		steering.landed = true;
 		Vector3 landed = piece.transform.position;
 		EngineHost.Frame(false, "left");
 		Assert.Equal(landed, piece.transform.position);
-		steering.ojres2mh = false;
-		steering.obiqzeg = false;
+		steering.landed = false;
+		steering.steered = false;
 		EngineHost.Frame(false);
 		EngineHost.Frame(false, "left");
 		EngineHost.Frame(false, "up");
@@ -169,7 +169,7 @@ public class PieceTests
 		EngineHost.SendMessage(piece, "OnCollisionEnter", hit);
 		Assert.Equal("inactive_brick", piece.tag);
 		Assert.False(piece.GetComponent<BrickBehaviour>().pendingRelease);
-		Assert.True(piece.GetComponent<control>().ojres2mh);
+		Assert.True(piece.GetComponent<control>().landed);
 		Assert.True(piece.GetComponent<control>().grounded);
 		Game.Near(new Vector3(0.5f, -9.8f, -0.5f), GameObject.Find("sparks(Clone)").transform.position);
 		Assert.Contains("sound brick1_sound on detail(Clone) volume 0.64", EngineHost.Log);

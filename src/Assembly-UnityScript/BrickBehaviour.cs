@@ -452,7 +452,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         if (this.pendingRelease && (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "ground") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "inactive_brick") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild2"))) {
             this.pendingRelease = false;
             this.gameController.RespawnScheduled = true;
-            this.controller.ojres2mh = true;
+            this.controller.landed = true;
             ((UnityEngine.Component)this).tag = "inactive_brick";
             this.gameObject.rigidbody.interpolation = UnityEngine.RigidbodyInterpolation.None;
         }

@@ -29,9 +29,9 @@ public class KongregateAPI_script : MonoBehaviour
 	{
 	}
 	
-	public virtual void SendK(int scrk)
+	public virtual void SendK(int score)
 	{
-		Application.ExternalCall("kongregate.stats.submit", new object[]{"HighScore", scrk});
+		Application.ExternalCall("kongregate.stats.submit", new object[]{"HighScore", score});
 	}
 	
 	public virtual void Main()

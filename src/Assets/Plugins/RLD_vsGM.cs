@@ -56,11 +56,11 @@ public class PieceDisplay : MonoBehaviour {
 		LoadSetMaterials(ThemeValue("minSize"), ThemeValue("maxSize"));
 		RefreshPieceTypes();
 		for(int i=0;i<3;i++){
-			Vector3 POS=new Vector3(-6.9f, 8.55f-(i*2.18f), 0.07f);
+			Vector3 framePosition=new Vector3(-6.9f, 8.55f-(i*2.18f), 0.07f);
 			
-			GameObject OB=(GameObject) Object.Instantiate((Object) PrefabSource.dbkPrefab);
-			OB.transform.position=POS+new Vector3(0,0,-0.025f);
-			OB.transform.parent=transform;
+			GameObject frame=(GameObject) Object.Instantiate((Object) PrefabSource.dbkPrefab);
+			frame.transform.position=framePosition+new Vector3(0,0,-0.025f);
+			frame.transform.parent=transform;
 		}
 	}
 
@@ -92,49 +92,49 @@ public class PieceDisplay : MonoBehaviour {
 	}
 	
 	public virtual void  RespawnPieces (){
-		foreach(object GK in SpawnedPieces){
-			GameObject piece=GK as GameObject;
+		foreach(object spawned in SpawnedPieces){
+			GameObject piece=spawned as GameObject;
 			if(piece)
 				{Destroy(piece.gameObject);}
 		}
 		GameObject obj=null;
 		for(int i=0;i<3;i++)	{
-			Vector3 POSs=new Vector3(-5.4f, 6.5f-(i*1.7f), -4);
+			Vector3 queuePosition=new Vector3(-5.4f, 6.5f-(i*1.7f), -4);
 			
 			int s=RuntimeServices.UnboxInt32(PieceTypes[i]);
 			
 			switch(s){
 			case 1:		
-				obj=(GameObject) Object.Instantiate((Object) item4Prefab, transform.position+POSs+new Vector3(0,-0.53f,0), Quaternion.identity);
+				obj=(GameObject) Object.Instantiate((Object) item4Prefab, transform.position+queuePosition+new Vector3(0,-0.53f,0), Quaternion.identity);
 				obj.renderer.material= item4Material;
 				break;
 			case 2:
-				obj=(GameObject) Object.Instantiate((Object) line4Prefab, transform.position+POSs+new Vector3(-0.15f,-0.3f,0), Quaternion.identity);
+				obj=(GameObject) Object.Instantiate((Object) line4Prefab, transform.position+queuePosition+new Vector3(-0.15f,-0.3f,0), Quaternion.identity);
 				obj.transform.Rotate(Vector3.up * 180);
 				obj.renderer.material= line4Material;	
 				break;
 			case 3:
-				obj=(GameObject) Object.Instantiate((Object) line4Prefab, transform.position+POSs+new Vector3(0.2f,-0.33f,0), Quaternion.identity);
+				obj=(GameObject) Object.Instantiate((Object) line4Prefab, transform.position+queuePosition+new Vector3(0.2f,-0.33f,0), Quaternion.identity);
 				obj.renderer.material= line4MirrorMaterial;	
 				break;
 			case 4:
-				obj=(GameObject) Object.Instantiate((Object) cubePrefab, transform.position+POSs+new Vector3(0.2f,-0.2f,0), Quaternion.identity);
+				obj=(GameObject) Object.Instantiate((Object) cubePrefab, transform.position+queuePosition+new Vector3(0.2f,-0.2f,0), Quaternion.identity);
 				obj.renderer.material= cubeMaterial;	
 				break;
 			case 5:
-				obj=(GameObject) Object.Instantiate((Object) zPrefab, transform.position+POSs+new Vector3(0.35f,0.25f,0), Quaternion.identity);
+				obj=(GameObject) Object.Instantiate((Object) zPrefab, transform.position+queuePosition+new Vector3(0.35f,0.25f,0), Quaternion.identity);
 				obj.transform.Rotate(Vector3.forward * 90);
 				obj.renderer.material= zMirrorMaterial;	
 				break;
 			case 6:
-				obj=(GameObject) Object.Instantiate((Object) zPrefab, transform.position+POSs+new Vector3(0.37f,-0.22f,0), Quaternion.identity);
+				obj=(GameObject) Object.Instantiate((Object) zPrefab, transform.position+queuePosition+new Vector3(0.37f,-0.22f,0), Quaternion.identity);
 				obj.transform.Rotate(Vector3.forward * 90);
 				obj.transform.Rotate(Vector3.up * 180);
 				obj.renderer.material= zMaterial;	
 			
 				break;
 			case 7:
-				obj=(GameObject) Object.Instantiate((Object) tilePrefab, transform.position+POSs+new Vector3(-0.1f,-0.33f,0), Quaternion.identity);
+				obj=(GameObject) Object.Instantiate((Object) tilePrefab, transform.position+queuePosition+new Vector3(-0.1f,-0.33f,0), Quaternion.identity);
 				obj.transform.Rotate(Vector3.up * 180);
 				obj.renderer.material= tileMaterial;	
 				break;

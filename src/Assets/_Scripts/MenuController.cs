@@ -45,7 +45,7 @@ public class MenuController : MonoBehaviour
     public float GuiScaleFactor;
     public float ScreenHeight;
 
-    public void j31gar()
+    public void CaptureMousePosition()
     {
         if (HoveredIndex <= 0)
         {
@@ -59,7 +59,7 @@ public class MenuController : MonoBehaviour
     {
         MenuReady = true;
         Options = GameObject.Find("_options").GetComponent<GameOptions>();
-        Invoke("j31gar", 0.1f);
+        Invoke("CaptureMousePosition", 0.1f);
         ClickSound = (AudioClip)Resources.Load("menu/menu_btn");
         this.HoverTexture = (Texture2D)Resources.Load("menu/button_hover_bkg");
         this.ButtonTexture = (Texture2D)Resources.Load("menu/button_bkg");

@@ -682,7 +682,7 @@ public class GameController : MonoBehaviour
             object piece = RuntimeServices.Invoke(block, "GetComponent", new object[] { "control" });
             if (RuntimeServices.ToBool(piece))
             {
-                RuntimeServices.SetProperty(piece, "obiqzeg", false);
+                RuntimeServices.SetProperty(piece, "steered", false);
             }
         }
         CurrentBlock = (GameObject)Instantiate((Object)piecePrefab, new Vector3(0f, 16f, 0f), Quaternion.identity);
