@@ -9,7 +9,7 @@ public class GameOptions : MonoBehaviour
 
 	public int volumeScale = 80;
 
-	public int maxSize = 80;
+	public int musicVolume = 80;
 
 	public bool showHud = true;
 

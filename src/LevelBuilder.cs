@@ -70,8 +70,8 @@ public class LevelBuilder : MonoBehaviour
         this.pieceControl = (global::control)((global::UnityEngine.Component)this).GetComponent(typeof(global::control));
         this.brickBehaviour = (global::BrickBehaviour)((global::UnityEngine.Component)this).GetComponent(typeof(global::BrickBehaviour));
         this.brickPrefab = this.ModelLibrary.genericAsset;
-        this.LoadPrefabs(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "minSize"))));
-        this.LoadMaterials(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "minSize"))), ((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "maxSize"))));
+        this.LoadPrefabs(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "modelSet"))));
+        this.LoadMaterials(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "modelSet"))), ((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "materialSet"))));
         this.BuildLevel(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gameController.NextPieces.Shift())));
         this.pieceControl.steered = true;
         this.SyncBrickColors();

@@ -3,37 +3,37 @@ using UnityEngine;
 [System.Serializable]
 public class ThemeSettings
 {
-    public int minSize;
+    public int modelSet;
 
-    public int maxSize;
+    public int materialSet;
 
-    public Color primaryColor;
+    public Color scoreColor;
 
-    public Color secondaryColor;
+    public Color scoreHue;
 
-    public Color textColor;
+    public Color pointsColor;
+
+    public Color pointsHue;
+
+    public Color lightColor;
+
+    public Color comboDigitColor;
+
+    public Color comboDigitHue;
+
+    public Color comboColor;
+
+    public Color comboHue;
+
+    public Color gameOverColor;
+
+    public Color gameOverHue;
 
     public Color shadowColor;
 
-    public Color highlightColor;
+    public bool impactSparks;
 
-    public Color borderColor;
+    public bool spinLanternsAboutY;
 
-    public Color backgroundColor;
-
-    public Color accentColor;
-
-    public Color headerColor;
-
-    public Color footerColor;
-
-    public Color hoverColor;
-
-    public Color disabledColor;
-
-    public bool useGradient;
-
-    public bool showBorder;
-
-    public bool allowFlip;
+    public bool spinLanternsAboutZ;
 }

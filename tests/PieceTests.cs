@@ -76,10 +76,10 @@ public class PieceTests
 	{
 		GameController game = Game.StartGame();
 		Assert.Equal(100, game.ThemeList.length);
-		Assert.Equal(3, ((ThemeSettings)game.ThemeList[10]).minSize);
-		Assert.Equal(10, ((ThemeSettings)game.ThemeList[10]).maxSize);
-		Assert.Equal(1, ((ThemeSettings)game.ThemeList[11]).maxSize);
-		Assert.Equal(new Color(0.47f, 0.721f, 1f, 1f), ((ThemeSettings)game.ThemeList[3]).highlightColor);
+		Assert.Equal(3, ((ThemeSettings)game.ThemeList[10]).modelSet);
+		Assert.Equal(10, ((ThemeSettings)game.ThemeList[10]).materialSet);
+		Assert.Equal(1, ((ThemeSettings)game.ThemeList[11]).materialSet);
+		Assert.Equal(new Color(0.47f, 0.721f, 1f, 1f), ((ThemeSettings)game.ThemeList[3]).lightColor);
 		GameObject[] triggers = EngineHost.Objects.Where(o => o.name == "vs_pos(Clone)").ToArray();
 		Assert.Equal(200, triggers.Length);
 		Assert.Contains(triggers, t => Game.Close(t.transform.position, new Vector3(-4.5f, 9.5f, 0)));

@@ -13,7 +13,7 @@ public class SoundAndEffectTests
 		Assert.InRange(music.volume, 0.001f, 0.1f);
 		EngineHost.Wait(1.5f);
 		Assert.Equal(0.24f, music.volume, 3);
-		options.maxSize = 50;
+		options.musicVolume = 50;
 		Game.Frames(1);
 		Assert.Equal(0.15f, music.volume, 3);
 		options.musicMuted = true;
@@ -124,7 +124,7 @@ public class SoundAndEffectTests
 	{
 		GameController game = Game.StartGame();
 		Game.Frames(2);
-		Color shade = ((ThemeSettings)game.ThemeList[1]).disabledColor;
+		Color shade = ((ThemeSettings)game.ThemeList[1]).shadowColor;
 		Assert.Equal(shade, ((GameObject)game.BonusOrbInstance).renderer.material.GetColor("_Color"));
 		GameObject shadow = (GameObject)Object.Instantiate((Object)game.Prefabs.i4ShadowPrefab);
 		shadow.renderer.enabled = false;

@@ -37,9 +37,9 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
             this.sleepTimer = 2.5f;
             this.LoadClip(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(
                         this.gameController.ThemeList[this.gameController.LevelIndex],
-                "minSize")), Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(
+                "modelSet")), Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(
                         this.gameController.ThemeList[this.gameController.LevelIndex],
-                "maxSize")));
+                "materialSet")));
             this.SetupAudio();
         }
     }
@@ -440,7 +440,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         }
     }
     public virtual void OnCollisionEnter(UnityEngine.Collision collision) {
-        if (!((collision.relativeVelocity.magnitude <= 30f)) && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "useGradient"))) {
+        if (!((collision.relativeVelocity.magnitude <= 30f)) && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "impactSparks"))) {
             UnityEngine.ContactPoint contactPoint = collision.contacts[0];
             UnityEngine.Quaternion identity = UnityEngine.Quaternion.identity;
             UnityEngine.Vector3 position = contactPoint.point + new UnityEngine.Vector3(0f, 0f, -0.5f);

@@ -91,11 +91,11 @@ public class LanternFlicker : UnityEngine.MonoBehaviour
 			while (lanternEnumerator.MoveNext())
 			{
 				PieceState lantern = ((PieceState)lanternEnumerator.Current);
-				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"showBorder"))
+				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"spinLanternsAboutY"))
 				{
 					((UnityEngine.Transform)lantern.Tag).transform.Rotate((UnityEngine.Vector3.up * UnityEngine.Time.deltaTime * 25),UnityEngine.Space.Self);
 				}
-				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"allowFlip"))
+				if((bool)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex],"spinLanternsAboutZ"))
 				{
 					((UnityEngine.Transform)lantern.Tag).transform.Rotate((UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * 40),UnityEngine.Space.Self);
 				}

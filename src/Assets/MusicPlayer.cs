@@ -63,7 +63,7 @@ public class MusicPlayer : UnityEngine.MonoBehaviour
 		{
 			this.trackVolume = 1;
 		}
-		this.targetVolume = this.trackVolume / 100 * this.audioOptions.maxSize;
+		this.targetVolume = this.trackVolume / 100 * this.audioOptions.musicVolume;
 		((UnityEngine.MonoBehaviour)this).StartCoroutine(this.FadeInRoutine());
 		if((bool)((UnityEngine.Object)this.introClip))
 		{
@@ -74,7 +74,7 @@ public class MusicPlayer : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		this.targetVolume = this.trackVolume / 100 * this.audioOptions.maxSize;
+		this.targetVolume = this.trackVolume / 100 * this.audioOptions.musicVolume;
 		if(!this.isFadingOut)
 		{
 			if(!this.isFadingIn)

@@ -101,10 +101,10 @@ public class BrickModelController : UnityEngine.MonoBehaviour
         this.materialLibrary = (LevelLoader)UnityEngine.GameObject.Find("RLD" + this.gameController.LevelIndex.ToString()).GetComponent(typeof(LevelLoader));
         this.brickBehaviour = (BrickBehaviour)this.GetComponent(typeof(BrickBehaviour));
         this.LoadPrefabSlots(RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
-            .gameController.LevelIndex], "minSize")));
+            .gameController.LevelIndex], "modelSet")));
         this.LoadMaterials(RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
-            .gameController.LevelIndex], "minSize")), RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
-            .gameController.LevelIndex], "maxSize")));
+            .gameController.LevelIndex], "modelSet")), RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this
+            .gameController.LevelIndex], "materialSet")));
         this.BuildVariantList();
         int childIndex = 0;
         foreach (UnityEngine.Transform child in this.transform)

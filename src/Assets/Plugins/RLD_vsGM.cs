@@ -52,8 +52,8 @@ public class PieceDisplay : MonoBehaviour {
 		CurrentSet=(LevelLoader) GameObject.Find("RLD"+gameController.LevelIndex).GetComponent(typeof(LevelLoader));
 		
 		now_index=gameController.LevelIndex;
-		LoadSetPrefabs(ThemeValue("minSize"));
-		LoadSetMaterials(ThemeValue("minSize"), ThemeValue("maxSize"));
+		LoadSetPrefabs(ThemeValue("modelSet"));
+		LoadSetMaterials(ThemeValue("modelSet"), ThemeValue("materialSet"));
 		RefreshPieceTypes();
 		for(int i=0;i<3;i++){
 			Vector3 framePosition=new Vector3(-6.9f, 8.55f-(i*2.18f), 0.07f);
@@ -74,9 +74,9 @@ public class PieceDisplay : MonoBehaviour {
 		if(now_index!=gameController.LevelIndex){
 			now_index=gameController.LevelIndex;
 			CurrentSet=(LevelLoader) GameObject.Find("RLD"+gameController.LevelIndex).GetComponent(typeof(LevelLoader));
-			LoadSetPrefabs(ThemeValue("minSize"));
+			LoadSetPrefabs(ThemeValue("modelSet"));
 
-			LoadSetMaterials(ThemeValue("minSize"), ThemeValue("maxSize"));
+			LoadSetMaterials(ThemeValue("modelSet"), ThemeValue("materialSet"));
 		}
 
 		if(gameController.SpawnReady){

@@ -165,8 +165,8 @@ public class ScoreRowController : MonoBehaviour
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(piece, "renderer"), "material"), "SetTexture", new object[]{"_SpecMap", this.assets.frameSpecular[digit]}, typeof(MonoBehaviour));
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(piece, "renderer"), "material"), "SetTexture", new object[]{"_LightMap", this.assets.frameLightmaps[digit]}, typeof(MonoBehaviour));
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(piece, "renderer"), "material"), "SetTexture", new object[]{"_Alpha", this.assets.frameMasks[digit]}, typeof(MonoBehaviour));
-		Color baseColor = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "primaryColor")));
-		Color lightMapHue = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "secondaryColor")));
+		Color baseColor = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "scoreColor")));
+		Color lightMapHue = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "scoreHue")));
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(piece, "renderer"), "material"), "SetColor", new object[]{"_Color", baseColor}, typeof(MonoBehaviour));
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(piece, "renderer"), "material"), "SetColor", new object[]{"_LightMap_Hue", lightMapHue}, typeof(MonoBehaviour));
 		Transform parent = ((Component)(this)).transform;
@@ -180,8 +180,8 @@ public class ScoreRowController : MonoBehaviour
 	public virtual object SpawnBasePiece()
 	{
 		object piece = UnityEngine.Object.Instantiate(((UnityEngine.Object)(Boo.Lang.Runtime.RuntimeServices.Coerce(this.assets.slashPrefab, typeof(UnityEngine.Object)))), ((Component)(this)).transform.position, ((Component)(this)).transform.rotation);
-		Color baseColor = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "primaryColor")));
-		Color lightMapHue = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "secondaryColor")));
+		Color baseColor = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "scoreColor")));
+		Color lightMapHue = ((Color)(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.game.ThemeList[this.game.LevelIndex], "scoreHue")));
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(piece, "renderer"), "material"), "SetColor", new object[]{"_Color", baseColor}, typeof(MonoBehaviour));
 		UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(piece, "renderer"), "material"), "SetColor", new object[]{"_LightMap_Hue", lightMapHue}, typeof(MonoBehaviour));
 		Transform parent = ((Component)(this)).transform;

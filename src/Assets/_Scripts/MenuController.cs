@@ -240,13 +240,13 @@ public class MenuController : MonoBehaviour
                         Options.muted = false;
                         Options.musicMuted = false;
                     }
-                    else if (Options.maxSize >= 100)
+                    else if (Options.musicVolume >= 100)
                     {
-                        Options.maxSize = 0;
+                        Options.musicVolume = 0;
                     }
                     else
                     {
-                        Options.maxSize = Options.maxSize + 10;
+                        Options.musicVolume = Options.musicVolume + 10;
                     }
                 }
                 if (SelectedIndex == 4)
@@ -338,13 +338,13 @@ public class MenuController : MonoBehaviour
                     Options.muted = false;
                     Options.musicMuted = false;
                 }
-                else if (Options.maxSize <= 0)
+                else if (Options.musicVolume <= 0)
                 {
-                    Options.maxSize = 100;
+                    Options.musicVolume = 100;
                 }
                 else
                 {
-                    Options.maxSize = Options.maxSize - 10;
+                    Options.musicVolume = Options.musicVolume - 10;
                 }
             }
             if (SelectedIndex == 4)
@@ -430,13 +430,13 @@ public class MenuController : MonoBehaviour
                     Options.muted = false;
                     Options.musicMuted = false;
                 }
-                else if (Options.maxSize >= 100)
+                else if (Options.musicVolume >= 100)
                 {
-                    Options.maxSize = 0;
+                    Options.musicVolume = 0;
                 }
                 else
                 {
-                    Options.maxSize = Options.maxSize + 10;
+                    Options.musicVolume = Options.musicVolume + 10;
                 }
             }
             if (SelectedIndex == 4)
@@ -647,13 +647,13 @@ public class MenuController : MonoBehaviour
                     Options.muted = false;
                     Options.musicMuted = false;
                 }
-                else if (Options.maxSize >= 100)
+                else if (Options.musicVolume >= 100)
                 {
-                    Options.maxSize = 0;
+                    Options.musicVolume = 0;
                 }
                 else
                 {
-                    Options.maxSize = Options.maxSize + 10;
+                    Options.musicVolume = Options.musicVolume + 10;
                 }
             }
             if (SelectedIndex == 3 && (UsingMouse || HoveredIndex == 3 && MouseOverMenu))
@@ -664,7 +664,7 @@ public class MenuController : MonoBehaviour
             {
                 if (IsCompact) ValueStyle.normal.textColor = new Color(1f, 0.65f, 0f, 1f); else ValueStyle.normal.textColor = new Color(1f, 0.725f, 0f, 1f);
             }
-            if (Options.muted) GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 3 - 50, 210, 48), "mute", ValueStyle); else GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 3 - 50, 210, 48), Options.maxSize + "%", ValueStyle);
+            if (Options.muted) GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 3 - 50, 210, 48), "mute", ValueStyle); else GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 3 - 50, 210, 48), Options.musicVolume + "%", ValueStyle);
             if (GUI.Button(glowRect, "glow:", GlowButtonStyle))
             {
                 if (Options.showHud && !handled)

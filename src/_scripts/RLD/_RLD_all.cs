@@ -129,8 +129,8 @@ public class DecorSpawner : UnityEngine.MonoBehaviour
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetTexture", new object[] { "_SpecMap", this.prefabs.frameSpecular[digit] }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetTexture", new object[] { "_LightMap", this.prefabs.frameLightmaps[digit] }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetTexture", new object[] { "_Alpha", this.prefabs.frameMasks[digit] }, typeof (UnityEngine.MonoBehaviour));
-        UnityEngine.Color color1 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "textColor");
-        UnityEngine.Color color2 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "shadowColor");
+        UnityEngine.Color color1 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "pointsColor");
+        UnityEngine.Color color2 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "pointsHue");
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetColor", new object[] { "_Color", (object) color1 }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetColor", new object[] { "_LightMap_Hue", (object) color2 }, typeof (UnityEngine.MonoBehaviour));
         System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) this.transform);
@@ -139,7 +139,7 @@ public class DecorSpawner : UnityEngine.MonoBehaviour
             UnityEngine.Transform transform = (UnityEngine.Transform) Boo.Lang.Runtime.RuntimeServices.Coerce(enumerator.Current, typeof (UnityEngine.Transform));
             if (transform.name == "Point light")
             {
-                object lightColor = UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "highlightColor");
+                object lightColor = UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "lightColor");
                 transform.gameObject.light.color = (UnityEngine.Color) lightColor;
                 UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) transform);
             }
@@ -165,8 +165,8 @@ public class DecorSpawner : UnityEngine.MonoBehaviour
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetTexture", new object[] { "_SpecMap", this.prefabs.frameSpecular[digit] }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetTexture", new object[] { "_LightMap", this.prefabs.frameLightmaps[digit] }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetTexture", new object[] { "_Alpha", this.prefabs.frameMasks[digit] }, typeof (UnityEngine.MonoBehaviour));
-        UnityEngine.Color color1 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "borderColor");
-        UnityEngine.Color color2 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "backgroundColor");
+        UnityEngine.Color color1 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "comboDigitColor");
+        UnityEngine.Color color2 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "comboDigitHue");
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetColor", new object[] { "_Color", (object) color1 }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "renderer"), "material"), "SetColor", new object[] { "_LightMap_Hue", (object) color2 }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(digitObject, "transform"), "Rotate", new object[] { (object) (UnityEngine.Vector3.left * (float) 90) }, typeof (UnityEngine.MonoBehaviour));
@@ -223,8 +223,8 @@ public class DecorSpawner : UnityEngine.MonoBehaviour
             new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(comboTransformX, "position", comboPositionX),
             new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(comboObject, "transform", comboTransformX)
         });
-        UnityEngine.Color color1 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "accentColor");
-        UnityEngine.Color color2 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "headerColor");
+        UnityEngine.Color color1 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "comboColor");
+        UnityEngine.Color color2 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "comboHue");
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(comboObject, "renderer"), "material"), "SetColor", new object[] { "_Color", (object) color1 }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(comboObject, "renderer"), "material"), "SetColor", new object[] { "_LightMap_Hue", (object) color2 }, typeof (UnityEngine.MonoBehaviour));
         int markCount = 1;
@@ -335,8 +335,8 @@ public class DecorSpawner : UnityEngine.MonoBehaviour
             new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(xTransformShifted, "position", xPositionShifted),
             new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(xObject, "transform", xTransformShifted)
         });
-        UnityEngine.Color color3 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "borderColor");
-        UnityEngine.Color color4 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "backgroundColor");
+        UnityEngine.Color color3 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "comboDigitColor");
+        UnityEngine.Color color4 = (UnityEngine.Color) UnityScript.Lang.UnityRuntimeServices.GetProperty((object) this.gameController.ThemeList[this.gameController.LevelIndex], "comboDigitHue");
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(xObject, "renderer"), "material"), "SetColor", new object[] { "_Color", (object) color3 }, typeof (UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.GetProperty(xObject, "renderer"), "material"), "SetColor", new object[] { "_LightMap_Hue", (object) color4 }, typeof (UnityEngine.MonoBehaviour));
         int value = count;

@@ -14,7 +14,7 @@ public class ShadowVertexOffsetter : MonoBehaviour
         yOffset = 0.6f;
         limit = -10f;
         Color color;
-        color = (Color)UnityScript.Lang.UnityRuntimeServices.GetProperty(game.ThemeList[game.LevelIndex], "disabledColor");
+        color = (Color)UnityScript.Lang.UnityRuntimeServices.GetProperty(game.ThemeList[game.LevelIndex], "shadowColor");
         renderer.material.SetColor("_Color", color);
     }
     private Vector3 Lowered(Vector3 vertex)

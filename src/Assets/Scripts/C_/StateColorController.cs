@@ -10,7 +10,7 @@ public class StateColorController : MonoBehaviour
     {
         game = (GameController)(GameObject.Find("_main").GetComponent(typeof(GameController)));
         Color color;
-        color = (Color)UnityScript.Lang.UnityRuntimeServices.GetProperty(game.ThemeList[game.LevelIndex], "disabledColor");
+        color = (Color)UnityScript.Lang.UnityRuntimeServices.GetProperty(game.ThemeList[game.LevelIndex], "shadowColor");
         renderer.material.SetColor("_Color", color);
     }
     public void Update()
