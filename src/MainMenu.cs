@@ -173,7 +173,7 @@ public class MainMenu : MonoBehaviour {
 		if ((Options.antiAliasing==6))
 			UnityEngine.QualitySettings.currentLevel  = UnityEngine.QualityLevel.Beautiful;
 			
-		if (!(Options.showHud))
+		if (!(Options.glow))
 			RuntimeServices.SetProperty(((Component)(UnityEngine.Camera.main)).gameObject.GetComponent("GlowEffect"), "enabled", ((object)(false)));
 		else
 			RuntimeServices.SetProperty(((Component)(UnityEngine.Camera.main)).gameObject.GetComponent("GlowEffect"), "enabled", ((object)(true)));		
@@ -263,7 +263,7 @@ public class MainMenu : MonoBehaviour {
 							LoadingRequested = false;
 							IsMenuActive = false;
 							OptionsWindowInstance = UnityEngine.Object.Instantiate(((UnityEngine.Object)(RuntimeServices.Coerce(OptionsMenuPrefab, typeof(UnityEngine.Object)))));
-							Options.debugMode = true;
+							Options.optionsOpen = true;
 						}	
 						if ((SelectedIndex==2))
 							if (!(IsCreditsShown)) {
@@ -349,7 +349,7 @@ public class MainMenu : MonoBehaviour {
 			IsDomainAllowed = IsAllowedHost();
 		}	
 		
-		if ((Options.pixelWidth>0 && Options.pixelHeight>0 && Options.bundleLoaded && LoadingRequested)) {
+		if ((Options.levelsDownloaded>0 && Options.musicDownloaded>0 && Options.bundleLoaded && LoadingRequested)) {
 			LoadingStarted = true;
 			LoadingRequested = false;
 			if (RuntimeServices.ToBool(screenFadePrefab))			
@@ -357,7 +357,7 @@ public class MainMenu : MonoBehaviour {
 			IsMenuActive = false;
 			Invoke("LoadGame" , 1.1F);
 		}
-		if ((!(Options.debugMode) && !(IsMenuActive) && !(LoadingStarted))) {			
+		if ((!(Options.optionsOpen) && !(IsMenuActive) && !(LoadingStarted))) {			
 			keyCooldown = true;		
 			keyRepeatTimer = 0.25F;							
 			IsMenuActive = true;
@@ -420,7 +420,7 @@ public class MainMenu : MonoBehaviour {
 					LoadingRequested = false;
 					IsMenuActive = false;
 					OptionsWindowInstance = UnityEngine.Object.Instantiate(((UnityEngine.Object)(RuntimeServices.Coerce(OptionsMenuPrefab, typeof(UnityEngine.Object)))));
-					Options.debugMode = true;
+					Options.optionsOpen = true;
 				}
 				
 				
@@ -469,7 +469,7 @@ public class MainMenu : MonoBehaviour {
 				LoadingBarSize = new UnityEngine.Vector2(((float)(172)),((float)(96)));
 				LoadingBarPosition = new  UnityEngine.Vector2(((float)((UnityEngine.Screen.width/2)-LoadingBarSize.x/2)),((float)(((UnityEngine.Screen.height/2)-LoadingBarSize.y/2)-50)));
 				if ((UnityEngine.Object)(Options))			
-					@as = 138 * UnityEngine.Mathf.Clamp01(Options.scaleFactor);		
+					@as = 138 * UnityEngine.Mathf.Clamp01(Options.downloadProgress);		
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(LoadingBarPosition.x, LoadingBarPosition.y, LoadingBarSize.x, LoadingBarSize.y), LoadingBackTexture);
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(LoadingBarPosition.x+21, LoadingBarPosition.y, @as, LoadingBarSize.y), LoadingLineTexture, UnityEngine.ScaleMode.StretchToFill);
 			}	

@@ -103,7 +103,7 @@ public class ScoreManager : MonoBehaviour
         int labelX = Screen.width / 2 - 180;
         int labelY = Screen.height / 2;
         if ((shownBonus != 0) && showBonus) {
-            if (!(options.hintsShown)) {
+            if (!(options.bonusMessageShown)) {
                 GUI.Label(new Rect(labelX + 60, labelY - 300 + 48 * bonusRow, 500, 500), checked("+" + 25 * shownBonus) + "% gold bonus", bonusStyle);
             }
         }

@@ -29,12 +29,12 @@ public class BonusTests
 		Game.Frames(1);
 		Assert.NotNull(GameObject.Find("message_gold_pref(Clone)"));
 		Assert.Equal(0, Time.timeScale);
-		Assert.True(game.Options.hintsShown);
+		Assert.True(game.Options.bonusMessageShown);
 		Assert.Contains(EngineHost.Drawn, drawn => drawn.Contains("Score bonus"));
 		EngineHost.Wait(1.05f);
 		EngineHost.Frame(false, "space");
 		Assert.Equal(1, Time.timeScale);
-		Assert.False(game.Options.hintsShown);
+		Assert.False(game.Options.bonusMessageShown);
 		EngineHost.Wait(1.1f);
 		Assert.Null(GameObject.Find("message_gold_pref(Clone)"));
 		game.AllowSpawn();

@@ -149,7 +149,7 @@ public static class Game
 	// What GameController.StartLevel sets behind the lock.
 	public static void StartLevel(GameController game, int level)
 	{
-		game.Options.hintsShown = false;
+		game.Options.bonusMessageShown = false;
 		Time.timeScale = 1f;
 		Set(game, "timeRestored", true);
 		game.CurrentLevelRoot = Find<LevelLoader>("RLD" + level);

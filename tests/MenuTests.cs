@@ -25,7 +25,7 @@ public class MenuTests
 		Game.Press("up");
 		Game.Press("return");
 		Assert.NotNull(GameObject.Find("optionsMenu_pref(Clone)"));
-		Assert.True(menu.Options.debugMode);
+		Assert.True(menu.Options.optionsOpen);
 		EngineHost.Wait(0.3f);
 		Game.Press("escape");
 		Assert.Null(GameObject.Find("optionsMenu_pref(Clone)"));
@@ -50,14 +50,14 @@ public class MenuTests
 		EngineHost.Frame(false);
 		Assert.Equal(1, menu.SelectedIndex);
 		Assert.Contains("sound menu_btn on menu volume 0.8", EngineHost.Log);
-		menu.Options.pixelHeight = 0;
+		menu.Options.musicDownloaded = 0;
 		EngineHost.MoveMouse(150, 420);
 		EngineHost.Frame(true);
 		Assert.True(menu.LoadingRequested);
 		Assert.Contains(EngineHost.Drawn, drawn => drawn.StartsWith("texture") && drawn.EndsWith("[loading_line]"));
 		Game.Frames(60);
 		Assert.Null(GameObject.Find("screen_fade(Clone)"));
-		menu.Options.pixelHeight = 1;
+		menu.Options.musicDownloaded = 1;
 		EngineHost.Frame(false);
 		Assert.NotNull(GameObject.Find("screen_fade(Clone)"));
 	}
@@ -87,7 +87,7 @@ public class MenuTests
 		Assert.Equal(QualityLevel.Fast, QualitySettings.currentLevel);
 		Game.Press("down");
 		Game.Press("return");
-		Assert.False(options.autoSave);
+		Assert.False(options.ambientOcclusion);
 		Game.Press("down");
 		Game.Press("left");
 		Assert.Equal(70, options.volumeScale);
@@ -96,13 +96,13 @@ public class MenuTests
 		Assert.Equal(90, options.musicVolume);
 		Game.Press("down");
 		Game.Press("return");
-		Assert.False(options.showHud);
+		Assert.False(options.glow);
 		Assert.False(Camera.main.GetComponent<GlowEffect>().enabled);
 		Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith(" 70%"));
 		Game.Press("down");
 		Game.Press("return");
 		Assert.False(window);
-		Assert.False(options.debugMode);
+		Assert.False(options.optionsOpen);
 	}
 
 	[Fact]

@@ -25,20 +25,20 @@ public class PieceTests
 		Assert.Equal("level1", ((GameObject)loader.levelPrefab).name);
 		Assert.Equal("bkg_music1", ((GameObject)loader.bgMusic).name);
 		Assert.Equal("brick1_sound", ((AudioClip)loader.brickSound).name);
-		Assert.Equal(1, options.pixelWidth);
-		Assert.Equal(1, options.pixelHeight);
+		Assert.Equal(1, options.levelsDownloaded);
+		Assert.Equal(1, options.musicDownloaded);
 		string color = ((Material)loader.cubeMaterial).GetColor("_Color").ToString();
 		string secret = Md5Chain(color + "0", "ololololo");
-		Assert.Equal(secret, options.analyticsSecret);
-		Assert.Equal(Md5Chain(color + color + "0", "kjhsd"), options.analyticsKey);
+		Assert.Equal(secret, options.nextLevelFile);
+		Assert.Equal(Md5Chain(color + color + "0", "kjhsd"), options.nextMusicFile);
 		GameController game = Game.StartGame();
 		options = game.Options;
 		LevelLoader next = Game.Find<LevelLoader>("RLD2");
 		Game.Frames(2);
 		Assert.EndsWith("/" + secret, next.url);
 		Assert.Equal("level2", ((GameObject)next.levelPrefab).name);
-		Assert.Equal(2, options.pixelWidth);
-		Assert.Equal(2, options.pixelHeight);
+		Assert.Equal(2, options.levelsDownloaded);
+		Assert.Equal(2, options.musicDownloaded);
 	}
 
 	[Fact]
@@ -49,12 +49,12 @@ public class PieceTests
 		game.LevelIndex = 7;
 		game.SpawnLevelLoader();
 		GameOptions options = game.Options;
-		int music = options.pixelHeight;
+		int music = options.musicDownloaded;
 		Game.Frames(3);
 		LevelLoader eighth = Game.Find<LevelLoader>("RLD8");
 		Assert.Equal(8, eighth.levelIndex);
 		Assert.Null(eighth.musicRequest);
-		Assert.Equal(music + 1, options.pixelHeight);
+		Assert.Equal(music + 1, options.musicDownloaded);
 	}
 
 	[Fact]

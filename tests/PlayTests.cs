@@ -45,11 +45,11 @@ public class PlayTests
 		Game.Press("return");
 		MenuController options = Game.Find<MenuController>("optionsMenu_pref(Clone)");
 		Assert.True(options.IsCompact);
-		Assert.True(game.Options.debugMode);
+		Assert.True(game.Options.optionsOpen);
 		EngineHost.MoveMouse(300, 670);
 		EngineHost.Frame(true);
 		Assert.False(options);
-		Assert.False(game.Options.debugMode);
+		Assert.False(game.Options.optionsOpen);
 		EngineHost.Frame(false);
 		EngineHost.MoveMouse(220, 500);
 		EngineHost.Frame(true);

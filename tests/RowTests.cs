@@ -183,8 +183,8 @@ public class RowTests
 		Assert.False(piece);
 		Game.StartLevel(game, 2);
 		game.LevelIndex = 10;
-		game.Options.pixelWidth = 10;
-		game.Options.pixelHeight = 10;
+		game.Options.levelsDownloaded = 10;
+		game.Options.musicDownloaded = 10;
 		game.RemainingBlocks = 0;
 		game.IsLevelEnded = false;
 		EngineHost.Wait(1.3f);
@@ -198,13 +198,13 @@ public class RowTests
 	{
 		GameController game = Game.StartGame();
 		Game.Frames(3);
-		game.Options.pixelWidth = 1;
+		game.Options.levelsDownloaded = 1;
 		game.RemainingBlocks = 0;
 		EngineHost.Wait(2);
 		Assert.Equal(1, game.LevelIndex);
 		Assert.True(game.ShouldEndLevel);
 		Assert.Contains(EngineHost.Drawn, drawn => drawn.EndsWith("[loading_line]"));
-		game.Options.pixelWidth = 2;
+		game.Options.levelsDownloaded = 2;
 		EngineHost.Wait(1.3f);
 		Assert.Equal(2, game.LevelIndex);
 	}

@@ -105,8 +105,8 @@ public class LevelLoader : MonoBehaviour
 	{
 		gameOptions = (GameOptions)GameObject.Find("_options").GetComponent(typeof(GameOptions));
 		levelIndex = 1;
-		url = "http://chat.kongregate.com/gamez/0010/4957/live/" + gameOptions.analyticsSecret;
-		musicUrl = "http://chat.kongregate.com/gamez/0010/4957/live/" + gameOptions.analyticsKey;
+		url = "http://chat.kongregate.com/gamez/0010/4957/live/" + gameOptions.nextLevelFile;
+		musicUrl = "http://chat.kongregate.com/gamez/0010/4957/live/" + gameOptions.nextMusicFile;
 		if (base.name == "RLD1")
 		{
 			isRldLevel = true;
@@ -127,7 +127,7 @@ public class LevelLoader : MonoBehaviour
 		if (mainFound)
 		{
 			levelIndex = gameController.LevelIndex + 1;
-			musicUrl = "http://chat.kongregate.com/gamez/0010/4957/live/" + gameOptions.analyticsKey;
+			musicUrl = "http://chat.kongregate.com/gamez/0010/4957/live/" + gameOptions.nextMusicFile;
 			if (!levelRequested && levelIndex < 11)
 			{
 				isRldLevel = true;
@@ -140,7 +140,7 @@ public class LevelLoader : MonoBehaviour
 				}
 				else
 				{
-					gameOptions.pixelHeight++;
+					gameOptions.musicDownloaded++;
 				}
 			}
 		}
@@ -155,12 +155,12 @@ public class LevelLoader : MonoBehaviour
 				}
 				if (!flag)
 				{
-					gameOptions.scaleFactor = (levelRequest.progress + musicRequest.progress) * 0.5f;
+					gameOptions.downloadProgress = (levelRequest.progress + musicRequest.progress) * 0.5f;
 				}
 			}
 			else if (!levelRequest.isDone)
 			{
-				gameOptions.scaleFactor = levelRequest.progress;
+				gameOptions.downloadProgress = levelRequest.progress;
 			}
 		}
 	}
@@ -169,7 +169,7 @@ public class LevelLoader : MonoBehaviour
 	{
 		musicRequest = new WWW(musicUrl);
 		yield return musicRequest;
-		gameOptions.pixelHeight++;
+		gameOptions.musicDownloaded++;
 		musicBundle = musicRequest.assetBundle;
 		if (null != musicBundle)
 		{
@@ -181,7 +181,7 @@ public class LevelLoader : MonoBehaviour
 	{
 		levelRequest = new WWW(url);
 		yield return levelRequest;
-		gameOptions.pixelWidth++;
+		gameOptions.levelsDownloaded++;
 		assetBundle = levelRequest.assetBundle;
 		if (null != assetBundle)
 		{
@@ -230,7 +230,7 @@ public class LevelLoader : MonoBehaviour
 			{
 				stringBuilder.Append(array2[i].ToString("x2"));
 			}
-			gameOptions.analyticsSecret = stringBuilder.ToString();
+			gameOptions.nextLevelFile = stringBuilder.ToString();
 			byte[] array3 = mD.ComputeHash(Encoding.UTF8.GetBytes(RuntimeServices.Invoke(item1Material, "GetColor", new object[1] { "_Color" }).ToString() + RuntimeServices.Invoke(zMaterial, "GetColor", new object[1] { "_Color" }).ToString() + UnityRuntimeServices.GetProperty(brickSound, "length").ToString()));
 			byte[] array4 = mD.ComputeHash(Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(array3) + "kjhsd"));
 			StringBuilder stringBuilder2 = new StringBuilder();
@@ -238,7 +238,7 @@ public class LevelLoader : MonoBehaviour
 			{
 				stringBuilder2.Append(array4[j].ToString("x2"));
 			}
-			gameOptions.analyticsKey = stringBuilder2.ToString();
+			gameOptions.nextMusicFile = stringBuilder2.ToString();
 		}
 	}
 

@@ -22,7 +22,7 @@ public class PauseMenu : MonoBehaviour
 
 	public AssetBundleLoader infoLabel;
 
-	public GameOptions optionsMenu;
+	public GameOptions options;
 
 	public bool isMainMenuOpen;
 
@@ -77,7 +77,7 @@ public class PauseMenu : MonoBehaviour
 	public void Start()
 	{
 		isMainMenuOpen = true;
-		optionsMenu = (GameOptions)GameObject.Find("_options").GetComponent(typeof(GameOptions));
+		options = (GameOptions)GameObject.Find("_options").GetComponent(typeof(GameOptions));
 		optionsMenuPrefab = Resources.Load("optionsMenu_pref");
 		infoLabel = (AssetBundleLoader)GameObject.Find("RLD_SH").GetComponent(typeof(AssetBundleLoader));
 		lastMouseX = checked((int)Input.mousePosition.x);
@@ -138,9 +138,9 @@ public class PauseMenu : MonoBehaviour
 				usingKeyboard = true;
 				if (selectedIndex >= 0 && selectedIndex <= 2)
 				{
-					((Component)this).audio.volume = optionsMenu.scaledVolume;
+					((Component)this).audio.volume = options.scaledVolume;
 					((Component)this).audio.PlayOneShot(buttonSound);
-					((Component)this).audio.mute = optionsMenu.muted;
+					((Component)this).audio.mute = options.muted;
 				}
 			}
 			if (Input.GetKey("up") && !inputLocked)
@@ -153,9 +153,9 @@ public class PauseMenu : MonoBehaviour
 				usingKeyboard = true;
 				if (selectedIndex >= 0 && selectedIndex <= 2)
 				{
-					((Component)this).audio.volume = optionsMenu.scaledVolume;
+					((Component)this).audio.volume = options.scaledVolume;
 					((Component)this).audio.PlayOneShot(buttonSound);
-					((Component)this).audio.mute = optionsMenu.muted;
+					((Component)this).audio.mute = options.muted;
 				}
 			}
 			if (Input.GetKey("space") || Input.GetKey("enter") || Input.GetKey("return"))
@@ -181,7 +181,7 @@ public class PauseMenu : MonoBehaviour
 						{
 							"MenuController"
 						}), "IsCompact", true);
-						optionsMenu.debugMode = true;
+						options.optionsOpen = true;
 					}
 				}
 			if (Input.GetKeyUp("down") || Input.GetKeyUp("up") || Input.GetKeyUp("left") || Input.GetKeyUp("right") || Input.GetKeyUp("space") || Input.GetKeyUp("enter") || Input.GetKeyUp("return"))
@@ -224,7 +224,7 @@ public class PauseMenu : MonoBehaviour
 		}
 		lastMouseX = checked((int)Input.mousePosition.x);
 		lastMouseY = checked((int)Input.mousePosition.y);
-		if (!optionsMenu.debugMode && !isMainMenuOpen)
+		if (!options.optionsOpen && !isMainMenuOpen)
 			isMainMenuOpen = true;
 	}
 
@@ -264,7 +264,7 @@ public class PauseMenu : MonoBehaviour
 				{
 					"MenuController"
 				}), "IsCompact", true);
-				optionsMenu.debugMode = true;
+				options.optionsOpen = true;
 			}
 			if (b.Contains(Event.current.mousePosition) || g.Contains(Event.current.mousePosition) || r.Contains(Event.current.mousePosition))
 			{
@@ -288,9 +288,9 @@ public class PauseMenu : MonoBehaviour
 				hoverTimer = 0.01f;
 				if (!hoverSoundPlayed)
 				{
-					((Component)this).audio.volume = optionsMenu.scaledVolume;
+					((Component)this).audio.volume = options.scaledVolume;
 					((Component)this).audio.PlayOneShot(buttonSound);
-					((Component)this).audio.mute = optionsMenu.muted;
+					((Component)this).audio.mute = options.muted;
 				}
 				hoverSoundPlayed = true;
 			}

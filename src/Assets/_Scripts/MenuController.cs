@@ -115,7 +115,7 @@ public class MenuController : MonoBehaviour
         {
             QualitySettings.currentLevel = QualityLevel.Beautiful;
         }
-        if (!Options.showHud)
+        if (!Options.glow)
         {
             ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = false;
         }
@@ -138,7 +138,7 @@ public class MenuController : MonoBehaviour
         {
             if (!InputLocked)
             {
-                Options.debugMode = false;
+                Options.optionsOpen = false;
                 Object.Destroy(this.gameObject);
             }
         }
@@ -206,15 +206,15 @@ public class MenuController : MonoBehaviour
                 }
                 if (SelectedIndex == 1)
                 {
-                    if (Options.autoSave && !handled)
+                    if (Options.ambientOcclusion && !handled)
                     {
                         handled = true;
-                        Options.autoSave = false;
+                        Options.ambientOcclusion = false;
                     }
-                    if (!Options.autoSave && !handled)
+                    if (!Options.ambientOcclusion && !handled)
                     {
                         handled = true;
-                        Options.autoSave = true;
+                        Options.ambientOcclusion = true;
                     }
                 }
                 if (SelectedIndex == 2)
@@ -251,22 +251,22 @@ public class MenuController : MonoBehaviour
                 }
                 if (SelectedIndex == 4)
                 {
-                    if (Options.showHud && !handled)
+                    if (Options.glow && !handled)
                     {
                         handled = true;
-                        Options.showHud = false;
+                        Options.glow = false;
                         ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = false;
                     }
-                    if (!Options.showHud && !handled)
+                    if (!Options.glow && !handled)
                     {
                         handled = true;
-                        Options.showHud = true;
+                        Options.glow = true;
                         ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = true;
                     }
                 }
                 if (SelectedIndex == 5)
                 {
-                    Options.debugMode = false;
+                    Options.optionsOpen = false;
                     Object.Destroy(this.gameObject);
                 }
             }
@@ -304,15 +304,15 @@ public class MenuController : MonoBehaviour
             }
             if (SelectedIndex == 1)
             {
-                if (Options.autoSave && !handled)
+                if (Options.ambientOcclusion && !handled)
                 {
                     handled = true;
-                    Options.autoSave = false;
+                    Options.ambientOcclusion = false;
                 }
-                if (!Options.autoSave && !handled)
+                if (!Options.ambientOcclusion && !handled)
                 {
                     handled = true;
-                    Options.autoSave = true;
+                    Options.ambientOcclusion = true;
                 }
             }
             if (SelectedIndex == 2)
@@ -349,16 +349,16 @@ public class MenuController : MonoBehaviour
             }
             if (SelectedIndex == 4)
             {
-                if (Options.showHud && !handled)
+                if (Options.glow && !handled)
                 {
                     handled = true;
-                    Options.showHud = false;
+                    Options.glow = false;
                     ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = false;
                 }
-                if (!Options.showHud && !handled)
+                if (!Options.glow && !handled)
                 {
                     handled = true;
-                    Options.showHud = true;
+                    Options.glow = true;
                     ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = true;
                 }
             }
@@ -396,15 +396,15 @@ public class MenuController : MonoBehaviour
             }
             if (SelectedIndex == 1)
             {
-                if (Options.autoSave && !handled)
+                if (Options.ambientOcclusion && !handled)
                 {
                     handled = true;
-                    Options.autoSave = false;
+                    Options.ambientOcclusion = false;
                 }
-                if (!Options.autoSave && !handled)
+                if (!Options.ambientOcclusion && !handled)
                 {
                     handled = true;
-                    Options.autoSave = true;
+                    Options.ambientOcclusion = true;
                 }
             }
             if (SelectedIndex == 2)
@@ -441,16 +441,16 @@ public class MenuController : MonoBehaviour
             }
             if (SelectedIndex == 4)
             {
-                if (Options.showHud && !handled)
+                if (Options.glow && !handled)
                 {
                     handled = true;
-                    Options.showHud = false;
+                    Options.glow = false;
                     ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = false;
                 }
-                if (!Options.showHud && !handled)
+                if (!Options.glow && !handled)
                 {
                     handled = true;
-                    Options.showHud = true;
+                    Options.glow = true;
                     ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = true;
                 }
             }
@@ -595,15 +595,15 @@ public class MenuController : MonoBehaviour
             if (Options.antiAliasing == 0) GUI.Label(new Rect(RightColumnX + 160, BaseY - 50, 190, 48), "none", ValueStyle); else GUI.Label(new Rect(RightColumnX + 160, BaseY - 50, 190, 48), Options.antiAliasing + "x", ValueStyle);
             if (GUI.Button(occlusionRect, "screen space  ao:", OcclusionButtonStyle))
             {
-                if (Options.autoSave && !handled)
+                if (Options.ambientOcclusion && !handled)
                 {
                     handled = true;
-                    Options.autoSave = false;
+                    Options.ambientOcclusion = false;
                 }
-                if (!Options.autoSave && !handled)
+                if (!Options.ambientOcclusion && !handled)
                 {
                     handled = true;
-                    Options.autoSave = true;
+                    Options.ambientOcclusion = true;
                 }
             }
             if (SelectedIndex == 1 && (UsingMouse || HoveredIndex == 1 && MouseOverMenu))
@@ -614,7 +614,7 @@ public class MenuController : MonoBehaviour
             {
                 if (IsCompact) ValueStyle.normal.textColor = new Color(1f, 0.65f, 0f, 1f); else ValueStyle.normal.textColor = new Color(1f, 0.725f, 0f, 1f);
             }
-            if (Options.autoSave) GUI.Label(new Rect(RightColumnX + 200, BaseY + RowSpacing - 50, 210, 48), "On", ValueStyle); else GUI.Label(new Rect(RightColumnX + 200, BaseY + RowSpacing - 50, 210, 48), "Off", ValueStyle);
+            if (Options.ambientOcclusion) GUI.Label(new Rect(RightColumnX + 200, BaseY + RowSpacing - 50, 210, 48), "On", ValueStyle); else GUI.Label(new Rect(RightColumnX + 200, BaseY + RowSpacing - 50, 210, 48), "Off", ValueStyle);
             if (GUI.Button(soundRect, "sound:", SoundButtonStyle))
             {
                 if (Options.muted)
@@ -667,16 +667,16 @@ public class MenuController : MonoBehaviour
             if (Options.muted) GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 3 - 50, 210, 48), "mute", ValueStyle); else GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 3 - 50, 210, 48), Options.musicVolume + "%", ValueStyle);
             if (GUI.Button(glowRect, "glow:", GlowButtonStyle))
             {
-                if (Options.showHud && !handled)
+                if (Options.glow && !handled)
                 {
                     handled = true;
-                    Options.showHud = false;
+                    Options.glow = false;
                     ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = false;
                 }
-                if (!Options.showHud && !handled)
+                if (!Options.glow && !handled)
                 {
                     handled = true;
-                    Options.showHud = true;
+                    Options.glow = true;
                     ((Behaviour)Camera.main.gameObject.GetComponent("GlowEffect")).enabled = true;
                 }
             }
@@ -688,10 +688,10 @@ public class MenuController : MonoBehaviour
             {
                 if (IsCompact) ValueStyle.normal.textColor = new Color(1f, 0.65f, 0f, 1f); else ValueStyle.normal.textColor = new Color(1f, 0.725f, 0f, 1f);
             }
-            if (Options.showHud) GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 4 - 50, 210, 48), "On", ValueStyle); else GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 4 - 50, 210, 48), "Off", ValueStyle);
+            if (Options.glow) GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 4 - 50, 210, 48), "On", ValueStyle); else GUI.Label(new Rect(RightColumnX + 90, BaseY + RowSpacing * 4 - 50, 210, 48), "Off", ValueStyle);
             if (GUI.Button(returnRect, "return", ReturnButtonStyle))
             {
-                Options.debugMode = false;
+                Options.optionsOpen = false;
                 Object.Destroy(this.gameObject);
             }
             if (antiAliasingRect.Contains(Event.current.mousePosition) || occlusionRect.Contains(Event.current.mousePosition) || soundRect.Contains(Event.current.mousePosition) || musicRect.Contains(Event.current.mousePosition) || glowRect.Contains(Event.current.mousePosition) || returnRect.Contains(Event.current.mousePosition))

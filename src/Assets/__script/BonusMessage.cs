@@ -38,7 +38,7 @@ timeSinceSt = Time.realtimeSinceStartup;
 		gameController = ((GameController)(GameObject.Find("_main").GetComponent(typeof(GameController))));
 optionsSettings = ((GameOptions)(GameObject.Find("_options").GetComponent(typeof(GameOptions))));
 		
-		optionsSettings.hintsShown = true;
+		optionsSettings.bonusMessageShown = true;
 		
 		if (gameObject.name == "message_gold_pref(Clone)") {				
 			messageTexture = gameController.GoldMessageTexture;	
@@ -120,8 +120,8 @@ audio.volume = optionsSettings.scaledVolume;
 			Destroy(gameObject, 1f);
 			
 			
-if (optionsSettings.hintsShown == true) {
-optionsSettings.hintsShown = false; }
+if (optionsSettings.bonusMessageShown == true) {
+optionsSettings.bonusMessageShown = false; }
 						   }
 	}
 	

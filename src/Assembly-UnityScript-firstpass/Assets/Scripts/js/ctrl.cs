@@ -494,7 +494,7 @@ public class GameController : MonoBehaviour
     {
         if (IsOnHostedSite())
         {
-            Options.hintsShown = false;
+            Options.bonusMessageShown = false;
             Time.timeScale = 1f;
             timeRestored = true;
             CurrentLevelRoot = (LevelLoader)GameObject.Find("RLD" + level).GetComponent(typeof(LevelLoader));
@@ -971,7 +971,7 @@ public class GameController : MonoBehaviour
             if (ShouldEndLevel)
             {
                 IsLevelEnded = true;
-                if ((Options.pixelWidth >= LevelIndex + 1 && Options.pixelHeight >= LevelIndex + 1) || (Options.pixelWidth >= 10 && Options.pixelHeight >= 10))
+                if ((Options.levelsDownloaded >= LevelIndex + 1 && Options.musicDownloaded >= LevelIndex + 1) || (Options.levelsDownloaded >= 10 && Options.musicDownloaded >= 10))
                 {
                     ShouldEndLevel = false;
                     fadeInstance = (GameObject)Instantiate((Object)fadePrefab);
@@ -1100,8 +1100,8 @@ public class GameController : MonoBehaviour
         {
             QualitySettings.currentLevel = QualityLevel.Beautiful;
         }
-        SetCameraEffect("SSAOEffect", Options.autoSave);
-        SetCameraEffect("GlowEffect", Options.showHud);
+        SetCameraEffect("SSAOEffect", Options.ambientOcclusion);
+        SetCameraEffect("GlowEffect", Options.glow);
         GameObject volumeIcon = GameObject.Find("ico_Volume");
         GameObject musicIcon = GameObject.Find("ico_Music");
         if (volumeIcon)
@@ -1311,13 +1311,13 @@ public class GameController : MonoBehaviour
         GuiScale = new Vector3(GuiScaleFactor, GuiScaleFactor, 1f);
         GUI.matrix = Matrix4x4.TRS(GuiOffset, GuiRotation, GuiScale);
         float barWidth = 0;
-        if (ShouldEndLevel && !IsPauseOverlayShown && Options.pixelWidth <= LevelIndex)
+        if (ShouldEndLevel && !IsPauseOverlayShown && Options.levelsDownloaded <= LevelIndex)
         {
             ProgressSize = new Vector2(172f, 96f);
             ProgressPosition = new Vector2(Screen.width / 2 - ProgressSize.x / 2, Screen.height / 2 - ProgressSize.y / 2 - 50);
             if (Options)
             {
-                barWidth = 138 * Mathf.Clamp01(Options.scaleFactor);
+                barWidth = 138 * Mathf.Clamp01(Options.downloadProgress);
             }
             GUI.DrawTexture(new Rect(ProgressPosition.x, ProgressPosition.y, ProgressSize.x, ProgressSize.y), LoadingBackground);
             GUI.DrawTexture(new Rect(ProgressPosition.x + 21, ProgressPosition.y, barWidth, ProgressSize.y), LoadingBar, ScaleMode.StretchToFill);
