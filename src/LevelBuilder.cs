@@ -70,9 +70,9 @@ public class LevelBuilder : MonoBehaviour
         this.pieceControl = (global::control)((global::UnityEngine.Component)this).GetComponent(typeof(global::control));
         this.brickBehaviour = (global::BrickBehaviour)((global::UnityEngine.Component)this).GetComponent(typeof(global::BrickBehaviour));
         this.brickPrefab = this.ModelLibrary.genericAsset;
-        this.LoadPrefabs(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "modelSet"))));
-        this.LoadMaterials(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "modelSet"))), ((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "materialSet"))));
-        this.BuildLevel(((int)Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gameController.NextPieces.Shift())));
+        this.LoadPrefabs(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "modelSet")));
+        this.LoadMaterials(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "modelSet")), Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.gameController.ThemeList[this.gameController.LevelIndex], "materialSet")));
+        this.BuildLevel(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gameController.NextPieces.Shift()));
         this.pieceControl.steered = true;
         this.SyncBrickColors();
         ((global::UnityEngine.Component)this).tag = "just_dropped";
@@ -149,7 +149,7 @@ public class LevelBuilder : MonoBehaviour
         lightObject.light.range = 30f;
         lightObject.light.intensity = 0.23f;
         lightObject.transform.position = position;
-        float lightDepth = (float)-2f;
+        float lightDepth = -2f;
         global::UnityEngine.Vector3 lightPosition = lightObject.transform.position;
         lightPosition.z = lightDepth;
         lightObject.transform.position = lightPosition;
@@ -167,66 +167,66 @@ public class LevelBuilder : MonoBehaviour
             case 1: {
                 for (int i = 0; i < 4; i = checked(i + 1))
                 {
-                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f + i, (float)0), global::UnityEngine.Quaternion.identity);
+                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f + i, 0), global::UnityEngine.Quaternion.identity);
                     brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                     ((global::UnityEngine.Object)brick).name = "brick";
                     ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.5f, 0.5f, 0.75f, (float)1);
                     this.gameController.SpawnQueue.push(brick);
                 }
-                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.item4Prefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.item4Prefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 model.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)model).name = "model";
                 model.tag = "mdl";
                 model.renderer.material = this.item4Material;
-                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)1, (float)-0.25f));
+                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, 1, -0.25f));
                 break;
             }
 
             case 2: {
                 for (int i = 0; i < 3; i = checked(i + 1))
                 {
-                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f + i, (float)0), global::UnityEngine.Quaternion.identity);
+                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f + i, 0), global::UnityEngine.Quaternion.identity);
                     brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                     ((global::UnityEngine.Object)brick).name = "brick";
                     ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.75f, 0.5f, 0.75f, (float)1);
                     this.gameController.SpawnQueue.push(brick);
                 }
-                brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)brick).name = "brick";
                 ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.75f, 0.5f, 0.75f, (float)1);
                 this.gameController.SpawnQueue.push(brick);
-                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.line4Prefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.line4Prefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 model.transform.Rotate(global::UnityEngine.Vector3.up * (float)180);
                 model.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)model).name = "model";
                 model.tag = "mdl";
                 model.renderer.material = this.line4Material;
                 this.HasLightModel = true;
-                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)0.5f, (float)-0.25f));
+                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, 0.5f, -0.25f));
                 break;
             }
 
             case 3: {
                 for (int i = 0; i < 3; i = checked(i + 1))
                 {
-                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)-0.5f + i, (float)0), global::UnityEngine.Quaternion.identity);
+                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, -0.5f + i, 0), global::UnityEngine.Quaternion.identity);
                     brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                     ((global::UnityEngine.Object)brick).name = "brick";
                     ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.75f, 0.5f, 0.5f, (float)1);
                     this.gameController.SpawnQueue.push(brick);
                 }
-                brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)brick).name = "brick";
                 ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.75f, 0.5f, 0.5f, (float)1);
                 this.gameController.SpawnQueue.push(brick);
-                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.line4Prefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.line4Prefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 model.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)model).name = "model";
                 model.tag = "mdl";
                 model.renderer.material = this.line4MirrorMaterial;
-                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)0.5f, (float)-0.25f));
+                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, 0.5f, -0.25f));
                 break;
             }
 
@@ -235,19 +235,19 @@ public class LevelBuilder : MonoBehaviour
                 {
                     for (int j = 0; j < 2; j = checked(j + 1))
                     {
-                        brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f + i, (float)-0.5f + j, (float)0), global::UnityEngine.Quaternion.identity);
+                        brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f + i, -0.5f + j, 0), global::UnityEngine.Quaternion.identity);
                         brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                         ((global::UnityEngine.Object)brick).name = "brick";
                         ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.65f, 0.65f, 0.75f, (float)1);
                         this.gameController.SpawnQueue.push(brick);
                     }
                 }
-                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.cubePrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.cubePrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 model.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)model).name = "model";
                 model.tag = "mdl";
                 model.renderer.material = this.cubeMaterial;
-                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0, (float)0, (float)-0.25f));
+                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0, 0, -0.25f));
                 break;
             }
 
@@ -256,21 +256,21 @@ public class LevelBuilder : MonoBehaviour
                 {
                     for (int j = 0; j < 2; j = checked(j + 1))
                     {
-                        brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-1.5f + i + j, (float)-0.5f + j, (float)0), global::UnityEngine.Quaternion.identity);
+                        brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-1.5f + i + j, -0.5f + j, 0), global::UnityEngine.Quaternion.identity);
                         brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                         ((global::UnityEngine.Object)brick).name = "brick";
                         ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.5f, 0.75f, 0.75f, (float)1);
                         this.gameController.SpawnQueue.push(brick);
                     }
                 }
-                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.zPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.zPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, 0.5f, 0), global::UnityEngine.Quaternion.identity);
                 model.transform.Rotate(global::UnityEngine.Vector3.forward * (float)90);
                 model.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)model).name = "model";
                 model.tag = "mdl";
                 model.renderer.material = this.zMirrorMaterial;
                 this.HasLightModel = true;
-                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)0, (float)-0.25f));
+                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, 0, -0.25f));
                 break;
             }
 
@@ -279,46 +279,46 @@ public class LevelBuilder : MonoBehaviour
                 {
                     for (int j = 0; j < 2; j = checked(j + 1))
                     {
-                        brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)1.5f - i - j, (float)-0.5f + j, (float)0), global::UnityEngine.Quaternion.identity);
+                        brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(1.5f - i - j, -0.5f + j, 0), global::UnityEngine.Quaternion.identity);
                         brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                         ((global::UnityEngine.Object)brick).name = "brick";
                         ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.5f, 0.75f, 0.5f, (float)1);
                         this.gameController.SpawnQueue.push(brick);
                     }
                 }
-                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.zPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)1.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.zPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(1.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 model.transform.Rotate(global::UnityEngine.Vector3.forward * (float)90);
                 model.transform.Rotate(global::UnityEngine.Vector3.up * (float)180);
                 model.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)model).name = "model";
                 model.tag = "mdl";
                 model.renderer.material = this.zMaterial;
-                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)0, (float)-0.25f));
+                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, 0, -0.25f));
                 break;
             }
 
             case 7: {
                 for (int i = 0; i < 3; i = checked(i + 1))
                 {
-                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f + i, (float)0), global::UnityEngine.Quaternion.identity);
+                    brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f + i, 0), global::UnityEngine.Quaternion.identity);
                     brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                     ((global::UnityEngine.Object)brick).name = "brick";
                     ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.65f, 0.85f, 0.95f, (float)1);
                     this.gameController.SpawnQueue.push(brick);
                 }
-                brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                brick = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.brickPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, 0.5f, 0), global::UnityEngine.Quaternion.identity);
                 brick.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)brick).name = "brick";
                 ((global::UnityEngine.Component)(((global::UnityEngine.Component)brick.transform).transform.Find("Cube"))).renderer.material.color = new global::UnityEngine.Color(0.65f, 0.85f, 0.95f, (float)1);
                 this.gameController.SpawnQueue.push(brick);
-                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.tilePrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+                model = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.tilePrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
                 model.transform.Rotate(global::UnityEngine.Vector3.up * (float)180);
                 model.transform.parent = ((global::UnityEngine.Component)this).transform;
                 ((global::UnityEngine.Object)model).name = "model";
                 model.tag = "mdl";
                 model.renderer.material = this.tileMaterial;
                 this.HasLightModel = true;
-                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0, (float)0.5f, (float)-0.25f));
+                this.SpawnLight(((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0, 0.5f, -0.25f));
                 break;
             }
         }
@@ -330,9 +330,9 @@ public class LevelBuilder : MonoBehaviour
         object shadow = null;
         if (pieceType == 1)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.i4ShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.i4ShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
-            float depth = (float)-0.5f;
+            float depth = -0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object position = UnityScript.Lang.UnityRuntimeServices.GetProperty(depthTransform, "position");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(position, "z", depth);       
@@ -344,9 +344,9 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 2)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.l4ShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.l4ShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
-            float depth = (float)-0.5f;
+            float depth = -0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object position = UnityScript.Lang.UnityRuntimeServices.GetProperty(depthTransform, "position");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(position, "z", depth);       
@@ -358,14 +358,14 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 3)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.l4ShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.l4ShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
             int mirrorScale = (int)-1;
             object scaleTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object scale = UnityScript.Lang.UnityRuntimeServices.GetProperty(scaleTransform, "localScale");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(scale, "x", mirrorScale);      
             UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(scaleTransform, "localScale", scale), new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(shadow, "transform", scaleTransform)});
-            float depth = (float)-0.5f;
+            float depth = -0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object position = UnityScript.Lang.UnityRuntimeServices.GetProperty(depthTransform, "position");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(position, "z", depth);       
@@ -377,9 +377,9 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 4)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.cubeShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.cubeShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
-            float depth = (float)-0.5f;
+            float depth = -0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object position = UnityScript.Lang.UnityRuntimeServices.GetProperty(depthTransform, "position");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(position, "z", depth);       
@@ -391,7 +391,7 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 5)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.zShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)0.5f, (float)0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.zShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(0.5f, 0.5f, 0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.forward * (float)90}, typeof(global::UnityEngine.MonoBehaviour));
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
             int mirrorScale = (int)-1;
@@ -399,7 +399,7 @@ public class LevelBuilder : MonoBehaviour
             object scale = UnityScript.Lang.UnityRuntimeServices.GetProperty(scaleTransform, "localScale");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(scale, "x", mirrorScale);      
             UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(scaleTransform, "localScale", scale), new global::UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(shadow, "transform", scaleTransform)});
-            float depth = (float)-0.5f;
+            float depth = -0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object position = UnityScript.Lang.UnityRuntimeServices.GetProperty(depthTransform, "position");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(position, "z", depth);       
@@ -411,10 +411,10 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 6)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.zShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)1.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.zShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(1.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.forward * (float)90}, typeof(global::UnityEngine.MonoBehaviour));
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
-            float depth = (float)-0.5f;
+            float depth = -0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object position = UnityScript.Lang.UnityRuntimeServices.GetProperty(depthTransform, "position");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(position, "z", depth);       
@@ -426,9 +426,9 @@ public class LevelBuilder : MonoBehaviour
         }
         if (pieceType == 7)
         {
-            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.tShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3((float)-0.5f, (float)-0.5f, (float)0), global::UnityEngine.Quaternion.identity);
+            shadow = global::UnityEngine.Object.Instantiate((global::UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.ModelLibrary.tShadowPrefab, typeof(global::UnityEngine.Object)), ((global::UnityEngine.Component)this).transform.position + new global::UnityEngine.Vector3(-0.5f, -0.5f, 0), global::UnityEngine.Quaternion.identity);
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform"), "Rotate", new object[]{global::UnityEngine.Vector3.up * (float)180}, typeof(global::UnityEngine.MonoBehaviour));
-            float depth = (float)-0.5f;
+            float depth = -0.5f;
             object depthTransform = UnityScript.Lang.UnityRuntimeServices.GetProperty(shadow, "transform");
             object position = UnityScript.Lang.UnityRuntimeServices.GetProperty(depthTransform, "position");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(position, "z", depth);       

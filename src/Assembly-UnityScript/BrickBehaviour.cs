@@ -225,7 +225,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         return flag;
     }
     public virtual void SpawnDetachedGroup(UnityScript.Lang.Array group) {
-        this.newDetachedBrick = UnityEngine.Object.Instantiate((UnityEngine.Object)(object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.detailPrefab, typeof(UnityEngine.Object)), this.transform.position, this.transform.rotation);
+        this.newDetachedBrick = UnityEngine.Object.Instantiate((UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.detailPrefab, typeof(UnityEngine.Object)), this.transform.position, this.transform.rotation);
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.newDetachedBrick, "name", (object)"new_det");
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.newDetachedBrick, "tag", (object)"inactive_brick");
         int num = group.length;
@@ -299,7 +299,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
     }
     public virtual void ShatterBricks() {
         object soundObject = null;
-        soundObject = UnityEngine.Object.Instantiate((UnityEngine.Object)(object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.gameController.MultidimensionalSoundPrefab, typeof(UnityEngine.Object)));
+        soundObject = UnityEngine.Object.Instantiate((UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.gameController.MultidimensionalSoundPrefab, typeof(UnityEngine.Object)));
         float single = this.optionsSettings.scaledVolume;
         object volumeSource = UnityScript.Lang.UnityRuntimeServices.GetProperty(soundObject, "audio");
         Boo.Lang.Runtime.RuntimeServices.SetProperty(volumeSource, "volume", (object)single);
@@ -324,7 +324,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
         System.Collections.IEnumerator brickIterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(array);
         while (brickIterator.MoveNext()) {
             object current = brickIterator.Current;
-            this.newDetachedBrick = UnityEngine.Object.Instantiate((UnityEngine.Object)(object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.detailPrefab, typeof(UnityEngine.Object)), this.transform.position, this.transform.rotation);
+            this.newDetachedBrick = UnityEngine.Object.Instantiate((UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.detailPrefab, typeof(UnityEngine.Object)), this.transform.position, this.transform.rotation);
             Boo.Lang.Runtime.RuntimeServices.SetProperty(this.newDetachedBrick, "name", (object)"new_det");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(this.newDetachedBrick, "tag", (object)"inactive_brick");
             object newParent = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.newDetachedBrick, "transform");
@@ -447,7 +447,7 @@ public class BrickBehaviour : UnityEngine.MonoBehaviour {
             if (!(position.y >= -9.8f)) {
                 position.y = -9.8f;
             }
-            UnityEngine.Object.Instantiate((UnityEngine.Object)(object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.sparksPrefab, typeof(UnityEngine.Object)), position, identity);
+            UnityEngine.Object.Instantiate((UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(this.sparksPrefab, typeof(UnityEngine.Object)), position, identity);
         }
         if (this.pendingRelease && (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "ground") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "inactive_brick") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(collision.gameObject, "tag"), "wild2"))) {
             this.pendingRelease = false;

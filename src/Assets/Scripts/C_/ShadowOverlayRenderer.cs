@@ -19,7 +19,7 @@ public class ShadowOverlayRenderer : MonoBehaviour
     }
     public void OnPostRender()
     {
-        if (!overlayMaterial) overlayMaterial = new Material("Shader \"Texture sigslzv\" {" + "   Properties { " + "      _MainTex (\"Base (RGB)\", 2D) = \"white\" " + "   } " + "   SubShader { " + "      Pass { " + "         SetTexture [_MainTex] " + "}" + "}" + "}");
+        if (!overlayMaterial) overlayMaterial = new Material("Shader \"Texture Overlay\" {" + "   Properties { " + "      _MainTex (\"Base (RGB)\", 2D) = \"white\" " + "   } " + "   SubShader { " + "      Pass { " + "         SetTexture [_MainTex] " + "}" + "}" + "}");
         overlayMaterial.shader = overlayShader;
         overlayMaterial.SetTexture("_MainTex", shadowTexture);
         GL.PushMatrix();
