@@ -1,5 +1,5 @@
 [System.Serializable]
-public partial class TimedLightFade : UnityEngine.MonoBehaviour
+public class TimedLightFade : UnityEngine.MonoBehaviour
 {
     private float intensity;
     private float lifeTime;
@@ -26,13 +26,11 @@ public partial class TimedLightFade : UnityEngine.MonoBehaviour
     
     public virtual void ApplyModelShader()
     {
-        UnityEngine.Transform temp_transform;
-        foreach (UnityEngine.Transform temp_transform_1 in this.transform.parent)
+        foreach (UnityEngine.Transform child in this.transform.parent)
         {
-            temp_transform = ((UnityEngine.Transform)(Boo.Lang.Runtime.RuntimeServices.Coerce(temp_transform_1, typeof(UnityEngine.Transform))));
-            if (temp_transform.name == "model")
+            if (child.name == "model")
             {
-                temp_transform.renderer.material.shader = UnityEngine.Shader.Find("BmpDefSpec");
+                child.renderer.material.shader = UnityEngine.Shader.Find("BmpDefSpec");
                 continue;
             }
         }
