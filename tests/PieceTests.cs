@@ -28,14 +28,14 @@ public class PieceTests
 		Assert.Equal(1, options.levelsDownloaded);
 		Assert.Equal(1, options.musicDownloaded);
 		string color = ((Material)loader.cubeMaterial).GetColor("_Color").ToString();
-		string secret = Md5Chain(color + "0", "ololololo");
-		Assert.Equal(secret, options.nextLevelFile);
+		string levelFile = Md5Chain(color + "0", "ololololo");
+		Assert.Equal(levelFile, options.nextLevelFile);
 		Assert.Equal(Md5Chain(color + color + "0", "kjhsd"), options.nextMusicFile);
 		GameController game = Game.StartGame();
 		options = game.Options;
 		LevelLoader next = Game.Find<LevelLoader>("RLD2");
 		Game.Frames(2);
-		Assert.EndsWith("/" + secret, next.url);
+		Assert.EndsWith("/" + levelFile, next.url);
 		Assert.Equal("level2", ((GameObject)next.levelPrefab).name);
 		Assert.Equal(2, options.levelsDownloaded);
 		Assert.Equal(2, options.musicDownloaded);
